@@ -1,0 +1,7 @@
+public enum DebugSetting
+{
+	ForceDisableAssetBundles,
+	ForceEnableFlyCam,
+
+	Count
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+
+namespace DentedPixel.LTEditor {
+	[System.Serializable]
+	public enum LeanTweenBetween{
+		FromTo,
+		To
+	}
+}

@@ -1,0 +1,7 @@
+public enum InfoType
+{
+    None,
+    Info,
+    Warning,
+    Error
+}

@@ -1,0 +1,7 @@
+public enum LogSeverity
+{
+	Trace,
+	Debug,
+	Warning,
+	Error
+}

@@ -1,0 +1,19 @@
+public enum LogType
+{
+	Abilities,
+	AI,
+	Cards,
+	Combat,
+	Dice,
+	Encounter,
+	Input,
+	Map,
+	Pooling,
+	SaveLoad,
+	Animation,
+	Achievements,
+	Ps4Platform,
+	Rendering,
+	UI,
+	Count
+}

@@ -1,0 +1,19 @@
+using System.Collections;
+using System.Collections.Generic;
+using LPWAsset;
+using UnityEngine;
+
+public class WaterGen : MonoBehaviour
+{
+	private void Awake()
+	{
+		base.StartCoroutine(Delay());
+	}
+
+	private IEnumerator Delay()
+	{
+		yield return null;
+		GetComponent<LowPolyWaterScript>().Generate();
+		yield break;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Vanadium
+{
+    [ExecuteInEditMode]
+    public class WorldIssueComponent : MonoBehaviour
+    {
+        public int WorldViewerID { get; set; }
+    }
+}
