@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MalbersAnimations.HAP;
 
 /// <summary>
 /// Plays an ambient sound once the music controller is ready.

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Audio;
 using Random = UnityEngine.Random;
-using MalbersAnimations.HAP;
-using MalbersAnimations.HAP.Utilities;
 
 /// <summary>
 /// Utility for playing sounds for an animated component. Calls Play method on a sound.

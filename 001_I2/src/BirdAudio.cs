@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.Audio;
-using MalbersAnimations;
-using MalbersAnimations.HAP;
 using Photon.Pun;
 
 /// <summary>

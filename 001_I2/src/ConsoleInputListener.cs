@@ -8,6 +8,8 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using Log = System.Action<int, string>;
+using Log2 = System.Action<int>;
 
 public static class ConsoleInputListener
 {
@@ -33,6 +35,7 @@ public static class ConsoleInputListener
         th.Start();
 
         ListenFor("Help", ListMethods);
+        ListenFor("ReportBug", Vanadium.IngameReportBug.Toggle);
 
         var obj = new GameObject("ConsoleInputListener");
         UnityEngine.Object.DontDestroyOnLoad(obj);

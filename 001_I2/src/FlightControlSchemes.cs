@@ -1,12 +1,5 @@
-using MalbersAnimations;
 using System;
 using UnityEngine;
-
-public interface IFlightControlScheme
-{
-  Vector3 ProcessRawInput(Vector3 input);
-  Vector2 ProcessInput(Vector2 input);
-}
 
 public class VRFlightControlScheme: IFlightControlScheme
 {

@@ -159,7 +159,7 @@ public class FollowCamera : MonoBehaviour {
 		var newRollRIght = Vector3.Dot(_rollDir, myTrans.right);
 
 		//this is so that camera can rotate around
-		if(followObject._TrickState == BirdTrick.Repeat360) {
+		if(followObject._TrickState == BirdMovement.Tricks.Spin) {
 			_rollRight = Mathf.Lerp(_rollRight, newRollRIght, Time.deltaTime * 4f);
 		} else {
 			_rollRight = Mathf.Lerp(_rollRight, newRollRIght, Time.deltaTime * 2f);

@@ -47,6 +47,7 @@ public class GameLoader : MonoBehaviour {
 			SceneManager.UnloadScene("Splash");
 
 		}
+		InstancedRenderer.DetailsSceneLoaded();
 	}
 
 	public void Merge() {

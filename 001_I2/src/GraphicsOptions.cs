@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using PunkPlatform;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
-using Log = System.Action<int, string>;
-using Log2 = System.Action<int>;
 
 
 public class InfoHeader : PropertyAttribute

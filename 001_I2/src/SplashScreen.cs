@@ -36,6 +36,7 @@ public class SplashScreen : MonoBehaviour
         Shader.SetGlobalVectorArray("FlattenPositions", empty);
         Shader.SetGlobalInt("TotalFlattenPositions", 20);
 
+        ConsoleInputListener.SetupMainListener();
         PunkPlayerPrefs.LoadPunkPlayerPrefs();
 
         OnlineText.text = LocalizationManager.GetTermTranslation("Menu_RequiresOnline");

@@ -1,0 +1,12 @@
+namespace Vanadium
+{
+    public class BasicIssue
+    {
+        public BasicIssue(string key)
+        {
+            Key = key;
+        }
+
+        public string Key {get; private set;}
+    }
+}

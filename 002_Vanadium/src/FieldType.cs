@@ -1,0 +1,4 @@
+namespace Vanadium
+{
+    public enum FieldType {JIRA, CUSTOM}
+}

@@ -1,0 +1,7 @@
+namespace Vanadium
+{
+    public class IssueType
+    {
+        public enum IssueTypeEnum {Bug, Task, Story, Epic}
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for DiscordRpc (discord-rpc Unity wrapper): no Discord client here; keeps the handlers and logs presence updates.
+using UnityEngine;
+
+public class DiscordRpc {
+    public delegate void ReadyCallback(ref DiscordUser connectedUser);
+    public delegate void DisconnectedCallback(int errorCode, string message);
+    public delegate void ErrorCallback(int errorCode, string message);
+    public delegate void JoinCallback(string secret);
+    public delegate void SpectateCallback(string secret);
+    public delegate void RequestCallback(ref DiscordUser request);
+
+    public struct EventHandlers {
+        public ReadyCallback readyCallback;
+        public DisconnectedCallback disconnectedCallback;
+        public ErrorCallback errorCallback;
+        public JoinCallback joinCallback;
+        public SpectateCallback spectateCallback;
+        public RequestCallback requestCallback;
+    }
+
+    [System.Serializable]
+    public class RichPresence {
+        public string state;
+        public string details;
+        public string largeImageKey;
+        public string largeImageText;
+        public string partyId;
+        public int partySize;
+        public int partyMax;
+        public string joinSecret;
+
+        internal RichPresence Copy() => (RichPresence)MemberwiseClone();
+    }
+
+    [System.Serializable]
+    public struct DiscordUser {
+        public string userId;
+        public string username;
+        public string discriminator;
+        public string avatar;
+    }
+
+    public enum Reply { No = 0, Yes = 1, Ignore = 2 }
+
+    public static EventHandlers Handlers { get; private set; }
+    public static RichPresence LastPresence { get; private set; }
+
+    public static void Initialize(string applicationId, ref EventHandlers handlers, bool autoRegister, string optionalSteamId) {
+        Handlers = handlers;
+    }
+
+    public static void UpdatePresence(RichPresence presence) {
+        LastPresence = presence.Copy();
+        Debug.Log($"Discord presence: state={presence.state} details={presence.details} image={presence.largeImageKey} " +
+            $"partyId={presence.partyId} partySize={presence.partySize}/{presence.partyMax}");
+    }
+
+    public static void RunCallbacks() { }
+
+    public static void Respond(string userId, Reply reply) { }
+
+    public static void Shutdown() {
+        Handlers = default;
+    }
+}

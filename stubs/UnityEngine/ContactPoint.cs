@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.ContactPoint (Unity engine): a point where two colliders touch.
+namespace UnityEngine {
+    public struct ContactPoint {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public Collider thisCollider { get; internal set; }
+        public Collider otherCollider { get; internal set; }
+        public float separation { get; internal set; }
+    }
+}

@@ -1,0 +1,4 @@
+// Stand-in for UnityEngine.FilterMode (Unity engine): how a texture is sampled.
+namespace UnityEngine {
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.HeaderAttribute (Unity engine): inspector label, no effect here.
+using System;
+
+namespace UnityEngine {
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+}

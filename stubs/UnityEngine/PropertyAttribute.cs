@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.PropertyAttribute (Unity engine): base of inspector attributes, no effect here.
+using System;
+
+namespace UnityEngine {
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute {
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.RaycastHit (Unity engine): where a ray or cast met a collider.
+namespace UnityEngine {
+    public struct RaycastHit {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Vector2 textureCoord2 { get; set; }
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.Rect (Unity engine math, as Unity defines it).
+using System;
+
+namespace UnityEngine {
+    [Serializable]
+    public struct Rect {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RenderTextureReadWrite (Unity engine): colour space of a render target.
+namespace UnityEngine
+{
+    public enum RenderTextureReadWrite
+    {
+        Linear = 1,
+    }
+}

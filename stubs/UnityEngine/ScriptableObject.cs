@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.ScriptableObject (Unity engine): a data object made with CreateInstance, with Unity's serialization defaults.
+using System;
+
+namespace UnityEngine {
+    public class ScriptableObject : Object {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type) {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            ApplyDefaults(so);
+            return so;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Serialization.FormerlySerializedAsAttribute (Unity engine): old field name, no effect here.
+using System;
+
+namespace UnityEngine.Serialization {
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class FormerlySerializedAsAttribute : Attribute {
+        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+        public string oldName { get; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.Image (Unity UI): keeps its sprite and fill amount.
+namespace UnityEngine.UI {
+    public class Image : Graphic {
+        public Sprite sprite;
+        public float fillAmount = 1;
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.WaitForEndOfFrame (Unity engine): a coroutine waits until the end of the frame (after OnGUI).
+namespace UnityEngine {
+    public sealed class WaitForEndOfFrame : YieldInstruction {
+    }
+}
