@@ -77,9 +77,11 @@ namespace UnityEngine {
             GUI.BeginFrame();
             Broadcast("OnGUI");
             RunCoroutines(Coroutine.Wait.EndOfFrame);
-            foreach (var d in s_ToDestroy.ToArray())
+            (Object obj, double at)[] due;
+            lock (s_ToDestroy) due = s_ToDestroy.ToArray();
+            foreach (var d in due)
                 if (d.at <= Time.s_Time + 1e-7) {
-                    s_ToDestroy.Remove(d);
+                    lock (s_ToDestroy) s_ToDestroy.Remove(d);
                     DestroyNow(d.obj);
                 }
             s_Objects.RemoveAll(g => g.m_Destroyed);
@@ -203,7 +205,7 @@ namespace UnityEngine {
 
         // ---- destruction ----
         internal static void DestroyLater(Object obj, float t) {
-            if (obj != null) s_ToDestroy.Add((obj, Time.s_Time + t));
+            lock (s_ToDestroy) if (obj != null) s_ToDestroy.Add((obj, Time.s_Time + t));  // a finalizer may call it
         }
 
         internal static void DestroyNow(Object obj) {
