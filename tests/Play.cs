@@ -32,7 +32,7 @@ public static class Play {
     public static void Until(Func<bool> done, int frames = 600) {
         for (int i = 0; i < frames && !done(); i++) {
             Host.Step();
-            Thread.Sleep(5);
+            Thread.Sleep(1);
         }
     }
 
