@@ -13,7 +13,6 @@ namespace UnityEngine {
         public bool GetBool(string name) { return _bools.TryGetValue(name, out bool v) && v; }
         public void SetTrigger(string name) { _bools[name] = true; }
         public void SetLayerWeight(int layerIndex, float weight) { _layerWeights[layerIndex] = weight; }
-        public float GetLayerWeight(int layerIndex) { return _layerWeights.TryGetValue(layerIndex, out float w) ? w : layerIndex == 0 ? 1 : 0; }
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
     }
 }

@@ -50,16 +50,5 @@ namespace UnityEngine
         {
             _commandBuffers.Remove(new KeyValuePair<CameraEvent, CommandBuffer>(evt, buffer));
         }
-
-        public CommandBuffer[] GetCommandBuffers(CameraEvent evt)
-        {
-            var found = new List<CommandBuffer>();
-            foreach (var pair in _commandBuffers) {
-                if (pair.Key == evt) {
-                    found.Add(pair.Value);
-                }
-            }
-            return found.ToArray();
-        }
     }
 }

@@ -15,16 +15,5 @@ namespace UnityEngine
         {
             _commandBuffers.Add(new KeyValuePair<LightEvent, CommandBuffer>(evt, buffer));
         }
-
-        public CommandBuffer[] GetCommandBuffers(LightEvent evt)
-        {
-            var found = new List<CommandBuffer>();
-            foreach (var pair in _commandBuffers) {
-                if (pair.Key == evt) {
-                    found.Add(pair.Value);
-                }
-            }
-            return found.ToArray();
-        }
     }
 }

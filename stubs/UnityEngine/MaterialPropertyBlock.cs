@@ -9,11 +9,6 @@ namespace UnityEngine
 
         public void SetColor(string name, Color value) { _values[Shader.PropertyToID(name)] = value; }
 
-        public Color GetColor(string name)
-        {
-            return _values.TryGetValue(Shader.PropertyToID(name), out var value) ? (Color)value : default(Color);
-        }
-
         public void SetBuffer(string name, ComputeBuffer value) { _values[Shader.PropertyToID(name)] = value; }
 
         internal void CopyFrom(MaterialPropertyBlock source)

@@ -29,10 +29,5 @@ namespace UnityEngine
             _block = new MaterialPropertyBlock();
             _block.CopyFrom(properties);
         }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            dest.CopyFrom(_block);
-        }
     }
 }

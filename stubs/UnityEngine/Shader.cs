@@ -30,7 +30,6 @@ namespace UnityEngine
 
         public static void EnableKeyword(string keyword) { Keywords.Add(keyword); }
         public static void DisableKeyword(string keyword) { Keywords.Remove(keyword); }
-        public static bool IsKeywordEnabled(string keyword) { return Keywords.Contains(keyword); }
 
         public static void SetGlobalFloat(string name, float value) { Globals[PropertyToID(name)] = value; }
         public static void SetGlobalInt(string name, int value) { Globals[PropertyToID(name)] = (float)value; }
@@ -38,7 +37,5 @@ namespace UnityEngine
         public static void SetGlobalVector(string name, Vector4 value) { Globals[PropertyToID(name)] = value; }
         public static void SetGlobalVectorArray(string name, Vector4[] values) { Globals[PropertyToID(name)] = values.Clone(); }
 
-        public static float GetGlobalFloat(string name) { return Globals.TryGetValue(PropertyToID(name), out var v) && v is float f ? f : 0f; }
-        public static Vector4 GetGlobalVector(string name) { return Globals.TryGetValue(PropertyToID(name), out var v) && v is Vector4 f ? f : default(Vector4); }
     }
 }

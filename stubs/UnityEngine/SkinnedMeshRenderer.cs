@@ -11,11 +11,5 @@ namespace UnityEngine
         {
             _weights[index] = value;
         }
-
-        public float GetBlendShapeWeight(int index)
-        {
-            _weights.TryGetValue(index, out var value);
-            return value;
-        }
     }
 }

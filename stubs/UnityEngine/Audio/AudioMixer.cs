@@ -5,7 +5,7 @@ namespace UnityEngine.Audio {
     public class AudioMixer : Object {
         readonly Dictionary<string, float> _values = new Dictionary<string, float>();
 
-        public AudioMixerSnapshot activeSnapshot { get; internal set; }
+        internal AudioMixerSnapshot activeSnapshot;
 
         public bool SetFloat(string name, float value) {
             _values[name] = value;
