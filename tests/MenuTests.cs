@@ -62,6 +62,8 @@ public class MenuTests {
     [Fact]
     public void LanguageOptionTurnsTheTextsIntoRussianAndBack() => Fresh.Run(() => {
         Play.Start();
+        Assert.True(PunkPlayerPrefs.HasKey("Language"));
+        Assert.Equal("English", LocalizationManager.CurrentLanguage);
         Play.Fly();
         Play.Run("press Escape", "frames 30");
         OpenGraphics();
