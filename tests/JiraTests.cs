@@ -109,6 +109,10 @@ public class JiraTests {
         call("transition");
         VClient.Search("project = 'GAME' AND summary ~ 'rune*' AND issuetype = 'Bug'", 0, 5, take);
         Assert.Single((List<object>)call("search")["issues"]);
+        VClient.Search("project = 'GAME' AND summary ~ 'wing*' AND issuetype = 'Bug'", 0, 5, take);
+        Assert.Empty((List<object>)call("search")["issues"]);
+        VClient.Search("project = 'GAME' AND summary ~ 'rune*' AND issuetype = 'Task'", 0, 5, take);
+        Assert.Empty((List<object>)call("search")["issues"]);
 
         VClient.GetIssue(issue.Key, take);
         var got = call("get");
