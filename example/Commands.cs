@@ -1,7 +1,10 @@
 // The start's commands (one a line) and what a player would see.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using InControl;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -24,20 +27,32 @@ public static class Commands {
                 break;
             case "mouse":
                 string[] d = rest.Split(' ');
-                Host.MouseDelta(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture));
+                Host.MouseDelta(Number(d[0]), Number(d[1]));
+                break;
+            case "pad":
+                string[] p = rest.Split(' ');
+                if (InputManager.Devices.Count == 0) InputManager.AttachDevice(new InputDevice("Gamepad"));
+                InputManager.ActiveDevice.Set(p[0], Number(p[1]), p.Length > 2 ? Number(p[2]) : 0f);
                 break;
             case "click": Host.Click(rest); Host.Step(); break;
             case "type":
-                int eq = rest.IndexOf(" = ", StringComparison.Ordinal);
-                Host.Type(rest.Substring(0, eq), rest.Substring(eq + 3));
+                int eq = rest.IndexOf(" =", StringComparison.Ordinal);
+                Host.Type(rest.Substring(0, eq), rest.Substring(eq + 2).TrimStart());
                 Host.Step();
                 break;
+            case "slide": Host.Slide(Number(rest)); Host.Step(); break;
+            case "server": PhotonNetwork.ServerReachable = rest == "up"; break;
+            case "discord": DiscordRpc.Join(rest.Substring("join ".Length)); break;
             case "state": Console.WriteLine(State()); break;
             case "scene": Console.WriteLine(SceneList()); break;
             case "quit": return false;
             default: Console.WriteLine("unknown command: " + line); break;
         }
         return true;
+    }
+
+    static float Number(string text) {
+        return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
     static KeyCode Key(string name) {
@@ -60,9 +75,17 @@ public static class Commands {
         DayNightController sky = DayNightController.Instance;
         if (sky != null)
             s.AppendLine($"day/night yValue {sky.yValue:0.00}  day {sky.currentDay}  weather {sky.currentWeather._Type}  sun {sky._SunLight.intensity:0.00}  moon {sky.MoonLight.intensity:0.00}");
-        s.AppendLine($"food {BirdController.foodCount}  network {SeamlessNetManager.ManagerState}");
+        s.AppendLine($"food {BirdController.foodCount}  network {SeamlessNetManager.ManagerState}{(PhotonNetwork.InRoom ? "  room " + PhotonNetwork.CurrentRoom.Name : "")}");
         foreach (MusicTrigger rune in UnityEngine.Object.FindObjectsOfType<MusicTrigger>())
             if (rune.musicSource != null && rune.musicSource.isPlaying) s.AppendLine($"song playing {rune.musicClip.name}");
+        var sounds = new List<string>();
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+            if (source.isPlaying && source.volume > 0f) sounds.Add(source.clip.name);
+        s.AppendLine("sounds: " + string.Join(", ", sounds));
+        foreach (CaveLight cave in UnityEngine.Object.FindObjectsOfType<CaveLight>()) {
+            Light light = cave.GetComponent<Light>();
+            s.AppendLine($"cave light {(light.enabled ? "on" : "off")}  intensity {light.intensity:0.00}");
+        }
         return s.ToString().TrimEnd();
     }
 

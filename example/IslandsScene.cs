@@ -215,9 +215,7 @@ public static class IslandsScene {
             var zone = Box("Biome " + biomes[i], new Vector3(0f, H, 640f + 80f * i), new Vector3(100f, 60f, 40f), 0, true);
             zone.AddComponent<BiomeTriggers>()._BiomeType = biomes[i];
         }
-        // disabled: CaveLight.Update reads BirdMovement.Instance, which is null until the bird spawns
-        var caveLight = Obj<Light>("Cave Light", null, new Vector3(0f, H + 40f, 640f)).gameObject.AddComponent<CaveLight>();
-        caveLight.enabled = false;
+        Obj<Light>("Cave Light", null, new Vector3(0f, H + 40f, 640f)).gameObject.AddComponent<CaveLight>();
 
         // after the updraft (the bird rises) three tall endings: the wall straight ahead, the turn-back zone to the
         // left of the line and the teleporter to its right

@@ -41,7 +41,7 @@ public class JiraTests {
         string url = StartJira();
         Connect(url, Token);
         Play.Until(() => Host.GuiLabels.Contains("GAME : Game Project"));
-        Play.Run("type Bug Name = Bird falls through the sea", "type Bug Description = Dived at the rune", "click Submit Bug");
+        Play.Run("type Bug Name = Bird falls through the sea", "type Bug Description = Dived at the rune", "slide 1", "click Submit Bug");
         Play.Until(() => Host.GuiLabels.Contains("GAME-1"));
         Assert.Contains("GAME-1", Host.GuiLabels);
 
@@ -54,7 +54,7 @@ public class JiraTests {
         Play.Until(() => held != null);
         var fields = (Dictionary<string, object>)((Dictionary<string, object>)Json.Deserialize(held))["fields"];
         Assert.Equal("Dived at the rune", fields["description"]);
-        Assert.Equal("Medium", ((Dictionary<string, object>)fields["priority"])["name"]);
+        Assert.Equal("High", ((Dictionary<string, object>)fields["priority"])["name"]);
         Assert.True(fields.ContainsKey("customfield_10037"));
     }, () => {
         VanadiumConfig config = VanadiumConfig.GetConfig();

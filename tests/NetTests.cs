@@ -30,6 +30,20 @@ public class NetTests {
     });
 
     [Fact]
+    public void DiscordJoinTakesThePlayerIntoTheFriendsRoomFromARoomOrOffline() => Fresh.Run(() => {
+        Play.Start();
+        Assert.Equal("Islands", PhotonNetwork.CurrentRoom.Name);
+        Play.Run("discord join Friends", "frames 10");
+        Assert.Equal("Friends", PhotonNetwork.CurrentRoom.Name);
+        Assert.Equal("Friends", DiscordRpc.LastPresence.joinSecret);
+
+        SeamlessNetManager.Instance.Disconnect();
+        Play.Run("frames 5", "discord join Cousins", "frames 10");
+        Assert.Equal(SeamlessNetManager.NetState.InRoom, SeamlessNetManager.ManagerState);
+        Assert.Equal("Cousins", PhotonNetwork.CurrentRoom.Name);
+    });
+
+    [Fact]
     public void InARoomRpcsToAllRunHereAndToOthersReachNobody() => Fresh.Run(() => {
         Play.Start();
         Assert.Equal(SeamlessNetManager.NetState.InRoom, SeamlessNetManager.ManagerState);

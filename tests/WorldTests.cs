@@ -84,6 +84,15 @@ public class WorldTests {
         Assert.True(sky.yValue > 0f);
         Assert.Equal(DayNightController.WeatherType.lightning, sky.currentWeather._Type);
         Reacts(() => sky.LightningSound.source.isPlaying, "thunder", 1000);
+
+        // Ctrl+R reloads the game: the new sky hooks up the new bird and goes on
+        Play.Run("hold LeftControl", "press R", "release LeftControl", "frames 600", "press Return", "frames 120");
+        sky = DayNightController.Instance;
+        float y = sky.yValue;
+        Play.Run("frames 300");
+        Assert.NotNull(sky.flyThroughFX);
+        Assert.NotEqual(y, sky.yValue);
+        Assert.DoesNotContain("at DayNightController", Play.Log.ToString());
     });
 
     [Fact]
@@ -94,15 +103,20 @@ public class WorldTests {
         Assert.True(FlyCameraManager.Active);
         Assert.NotNull(Find<FlyCamera>());
         Assert.True(Play.Bird.Rigidbody.isKinematic);
-        Play.Run("frames 130", "press F1", "frames 70", "press F3");
+        Transform cam = Find<FlyCamera>().transform;
+        Vector3 from = cam.position;
+        Play.Run("pad LeftStick 0 1", "pad RightTrigger 1", "frames 60", "pad LeftStick 0 0", "pad RightTrigger 0");
+        Assert.True(cam.position.z > from.z + 20f && cam.position.y > from.y + 20f, "flown forward and up");
+        Play.Run("frames 70", "press F1", "frames 70", "press F3");
         Assert.False(FlyCameraManager.Active);
         Assert.Null(Find<FlyCamera>());
         Vector3 spawn = Play.Bird.transform.position;
         Play.Run("frames 90", "press F4");
         Assert.True(Vector3.Distance(spawn, Play.Bird.transform.position) < 5f);
 
-        Play.Run("press U", "click Toggle Slow Mo Effect  on", "hold LeftShift");
+        Play.Run("press U", "click Toggle Slow Mo Effect  on", "slide 0.5", "hold LeftShift");
         Assert.True(FlyCameraManager.SlowMoToggle);
+        Assert.Equal(0.0625f, DayNightController.TimeScale, 4);
         float slowest = 1f;
         Play.Until(() => { slowest = Mathf.Min(slowest, Time.timeScale); return Z > 1580f; }, 3000);
         Assert.True(Z > 1580f);

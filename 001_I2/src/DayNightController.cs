@@ -162,7 +162,7 @@ public class DayNightController : MonoBehaviour {
         }
     }
 
-    public static bool _hookedUpBird;
+    public bool _hookedUpBird;
 
     Vector4 _someVector = new Vector4(0.25f, 0.62f, 0.75f, 0);
 

@@ -1,4 +1,6 @@
-// Stand-in for DiscordRpc (discord-rpc Unity wrapper): no Discord client here; keeps the handlers and logs presence updates.
+// Stand-in for DiscordRpc (discord-rpc Unity wrapper): no Discord client here; keeps the handlers, logs presence updates and
+// delivers the joins the host hands it.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class DiscordRpc {
@@ -44,6 +46,7 @@ public class DiscordRpc {
 
     public static EventHandlers Handlers { get; private set; }
     public static RichPresence LastPresence { get; private set; }
+    static readonly Queue<string> joins = new Queue<string>();
 
     public static void Initialize(string applicationId, ref EventHandlers handlers, bool autoRegister, string optionalSteamId) {
         Handlers = handlers;
@@ -55,7 +58,14 @@ public class DiscordRpc {
             $"partyId={presence.partyId} partySize={presence.partySize}/{presence.partyMax}");
     }
 
-    public static void RunCallbacks() { }
+    // The host's addition: a friend's join with its secret, as the Discord client sends it, for the next RunCallbacks.
+    public static void Join(string secret) {
+        joins.Enqueue(secret);
+    }
+
+    public static void RunCallbacks() {
+        while (joins.Count > 0) Handlers.joinCallback?.Invoke(joins.Dequeue());
+    }
 
     public static void Respond(string userId, Reply reply) { }
 

@@ -1,4 +1,4 @@
-// Stand-in for InControl.DeviceBindingSource (asset-store input package): a gamepad control; no gamepads here, so it reads 0.
+// Stand-in for InControl.DeviceBindingSource (asset-store input package): a gamepad control, read from the active device.
 namespace InControl {
     public class DeviceBindingSource : BindingSource {
         public InputControlType Control { get; }
@@ -7,7 +7,10 @@ namespace InControl {
 
         public override BindingSourceType BindingSourceType => BindingSourceType.DeviceBindingSource;
 
-        internal override float GetValue(bool previousFrame) => 0f;
+        internal override float GetValue(bool previousFrame) {
+            InputControl control = InputManager.ActiveDevice.GetControl(Control);
+            return previousFrame ? control.Previous : control.Value;
+        }
 
         public override string ToString() => "Device:" + Control;
     }

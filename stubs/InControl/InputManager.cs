@@ -1,4 +1,4 @@
-// Stand-in for InControl.InputManager (asset-store input package): no gamepads; runs the listening for new bindings.
+// Stand-in for InControl.InputManager (asset-store input package): no gamepad until the host attaches one; runs the listening for new bindings.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +9,12 @@ namespace InControl {
         internal static readonly List<PlayerAction> Listening = new List<PlayerAction>();
 
         public static IReadOnlyList<InputDevice> Devices => devices;
-        public static InputDevice ActiveDevice => InputDevice.Null;
+        public static InputDevice ActiveDevice => devices.Count > 0 ? devices[0] : InputDevice.Null;
+
+        // The host plugs in a gamepad (the stand-in's addition); the first one attached is the active device.
+        public static void AttachDevice(InputDevice device) {
+            if (!devices.Contains(device)) devices.Add(device);
+        }
 
         public static T GetDeviceManager<T>() where T : InputDeviceManager => null;
 

@@ -1,4 +1,4 @@
-// Stand-in for InControl.TwoAxisInputControl (asset-store input package): a stick or d-pad; a gamepad's rests at zero.
+// Stand-in for InControl.TwoAxisInputControl (asset-store input package): a stick or d-pad, its four directions as controls.
 using UnityEngine;
 
 namespace InControl {
@@ -10,7 +10,14 @@ namespace InControl {
         public readonly InputControl Left = new InputControl();
         public readonly InputControl Right = new InputControl();
 
-        public virtual Vector2 Value => Vector2.zero;
+        public virtual Vector2 Value => new Vector2(Right.Value - Left.Value, Up.Value - Down.Value);
         public Vector2 Vector => Value;
+
+        internal void Set(float x, float y) {
+            Left.Set(Mathf.Max(-x, 0f));
+            Right.Set(Mathf.Max(x, 0f));
+            Down.Set(Mathf.Max(-y, 0f));
+            Up.Set(Mathf.Max(y, 0f));
+        }
     }
 }

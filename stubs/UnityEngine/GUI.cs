@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GUI (Unity engine): IMGUI draws nothing; buttons and text fields answer what Host clicked and typed.
+// Stand-in for UnityEngine.GUI (Unity engine): IMGUI draws nothing; buttons, toggles, text fields and sliders answer what Host clicked, typed and slid.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -50,6 +50,15 @@ namespace UnityEngine {
             return value;
         }
 
+        // A slider or scrollbar takes the value Host slid to, within its range, once.
+        internal static float Slider(float value, float min, float max) {
+            Other();
+            if (Host.s_Slide == null) return value;
+            value = Mathf.Clamp(Host.s_Slide.Value, Mathf.Min(min, max), Mathf.Max(min, max));
+            Host.s_Slide = null;
+            return value;
+        }
+
         internal static void Other() {
             s_LastLabel = null;
             s_NextName = "";
@@ -61,8 +70,7 @@ namespace UnityEngine {
         public static string TextArea(Rect position, string text) { return Field(text); }
 
         public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) {
-            Other();
-            return value;
+            return Slider(value, leftValue, rightValue - size);
         }
     }
 }

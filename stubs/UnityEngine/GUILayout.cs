@@ -18,14 +18,15 @@ namespace UnityEngine {
         public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
         public static string TextArea(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
 
+        // A click on its text flips it; drawn as its box and text.
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) {
-            GUI.Other();
+            if (GUI.Clicked(text)) value = !value;
+            GUI.s_Drawn.Add((value ? "[x] " : "[ ] ") + text);
             return value;
         }
 
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) {
-            GUI.Other();
-            return value;
+            return GUI.Slider(value, leftValue, rightValue);
         }
 
         public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) {

@@ -15,9 +15,10 @@ namespace UnityEngine {
         internal static readonly List<(string label, string text)> s_Typed = new List<(string, string)>();
         static readonly List<(Object obj, double at)> s_ToDestroy = new List<(Object, double)>();
         internal static int s_PrefabDepth, s_FixedSteps;
+        internal static float? s_Slide;
 
         public static Vector3 mousePosition;
-        public static IReadOnlyList<string> GuiLabels => GUI.s_Drawn;  // the IMGUI window titles and labels drawn in the last frame
+        public static IReadOnlyList<string> GuiLabels => GUI.s_Drawn;  // the IMGUI window titles, labels and toggles drawn in the last frame
 
         public static void RegisterScene(string name, Action build) {
             if (!s_Builders.ContainsKey(name)) s_SceneNames.Add(name);
@@ -33,6 +34,7 @@ namespace UnityEngine {
         public static void MouseDelta(float dx, float dy) { Input.s_MouseDelta = new Vector2(dx, dy); }
         public static void Click(string buttonText) { s_Clicks.Add(buttonText); }
         public static void Type(string label, string text) { s_Typed.Add((label, text)); }
+        public static void Slide(float value) { s_Slide = value; }
 
         public static void Step(int frames = 1) {
             for (int i = 0; i < frames; i++) Frame();
@@ -46,6 +48,7 @@ namespace UnityEngine {
             s_ToDestroy.Clear();
             s_Clicks.Clear();
             s_Typed.Clear();
+            s_Slide = null;
             s_FixedSteps = 0;
             mousePosition = Vector3.zero;
             SceneManager.Reset();
@@ -76,6 +79,8 @@ namespace UnityEngine {
             Broadcast("LateUpdate");
             GUI.BeginFrame();
             Broadcast("OnGUI");
+            s_Clicks.Clear();  // what no control took in its frame is lost
+            s_Slide = null;
             RunCoroutines(Coroutine.Wait.EndOfFrame);
             (Object obj, double at)[] due;
             lock (s_ToDestroy) due = s_ToDestroy.ToArray();
