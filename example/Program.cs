@@ -9,7 +9,14 @@ public static class Program {
         Scenes.Register();
         SceneManager.LoadScene("Splash");
         string line;
-        while ((line = Console.ReadLine()) != null && Commands.Run(line)) { }
+        while ((line = Console.ReadLine()) != null) {
+            try {
+                if (!Commands.Run(line)) break;
+            } catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException) {
+                // A line the start can't read: answered as an unknown command, and the next line is read.
+                Console.WriteLine("unknown command: " + line);
+            }
+        }
         Environment.Exit(0);
     }
 }

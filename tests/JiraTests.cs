@@ -46,7 +46,7 @@ public class JiraTests {
         Assert.Contains("GAME-1", Host.GuiLabels);
 
         Play.Run("type Bug Name = Bird falls");
-        Play.Until(() => Host.GuiLabels.Contains("Similar:"), 200);
+        Play.Until(() => Host.GuiLabels.Contains("Similar:"));
         Assert.Contains("Bird falls through the sea", Host.GuiLabels);
 
         string held = null;

@@ -64,7 +64,7 @@ public class DiscordRpc {
     }
 
     public static void RunCallbacks() {
-        while (joins.Count > 0) Handlers.joinCallback?.Invoke(joins.Dequeue());
+        while (joins.Count > 0) { string secret = joins.Dequeue(); Handlers.joinCallback?.Invoke(secret); }
     }
 
     public static void Respond(string userId, Reply reply) { }
