@@ -56,4 +56,21 @@ public class RendererTests {
         Assert.True(batch.Destroyed);
         Assert.Null(batch.Add(new BatchableObject { Mesh = mesh, Material = material }, null));
     });
+
+    [Fact]
+    public void AnotherCameraTakesTheBuffersAndTheHiZMapFollowsTheScreen() => Fresh.Run(() => {
+        Play.Start();
+        var renderer = new GameObject().AddComponent<InstancedRenderer>();
+        typeof(InstancedRenderer).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, renderer);
+        typeof(InstancedRenderer).GetField("_cullingShader", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(renderer, new ComputeShader());
+        InstancedRenderer.TestAddEverything();
+        Camera first = new GameObject().AddComponent<Camera>(), second = new GameObject().AddComponent<Camera>();
+        InstancedRenderer.HookUpNewCamera(first);
+        Screen.SetResolution(400, 300, FullScreenMode.Windowed);
+        InstancedRenderer.HookUpNewCamera(second);
+        var buffers = typeof(Camera).GetField("_commandBuffers", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Empty((System.Collections.ICollection)buffers.GetValue(first));
+        Assert.Equal(2, ((System.Collections.ICollection)buffers.GetValue(second)).Count);
+        Assert.Equal(512, HiZGeneration.HiZDepthTexture.width);
+    });
 }

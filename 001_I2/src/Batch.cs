@@ -406,6 +406,17 @@ public class Batch : IDisposable
     {
         Destroyed = true;
         Enabled = false;
+        if (_depthMaterial != null)
+        {
+            UnityEngine.Object.Destroy(_depthMaterial);
+        }
+        foreach (var lod in _lods)
+        {
+            if (lod.Material != Mat)
+            {
+                UnityEngine.Object.Destroy(lod.Material);
+            }
+        }
         Transforms = null;
         Parents = null;
         OldObjects = null;

@@ -11,7 +11,8 @@ public class BatchHookGrabber : MonoBehaviour
     
     public static BatchHookGrabber GetFor(Component component)
     {
-        return component.GetComponent<BatchHookGrabber>() ?? component.gameObject.AddComponent<BatchHookGrabber>();
+        var grabber = component.GetComponent<BatchHookGrabber>();
+        return grabber != null ? grabber : component.gameObject.AddComponent<BatchHookGrabber>();
     }
 
     private void Start()
@@ -31,11 +32,15 @@ public class BatchHookGrabber : MonoBehaviour
         if (_autoUpdateTransform)
         {
             AutoUpdate.Remove(this);
+            if (AutoUpdate.Count == 0 && InstancedRenderer.Instance != null)
+            {
+                InstancedRenderer.Instance.PrepareForDraw -= StaticAnimate;
+            }
         }
     }
 
     static List<BatchHookGrabber> AutoUpdate = new();
-    void StaticAnimate()
+    static void StaticAnimate()
     {
         foreach (var item in AutoUpdate)
         {

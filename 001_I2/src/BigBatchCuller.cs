@@ -175,6 +175,11 @@ public class BigBatchCuller : System.IDisposable
 
     public void Dispose()
     {
+        if (TransformBuffer != null)
+        {
+            DelayedDisposer.DisposeOf(TransformBuffer);
+        }
+        
         if (CulledBuffer != null)
         {
             DelayedDisposer.DisposeOf(CulledBuffer);

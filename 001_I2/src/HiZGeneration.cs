@@ -48,6 +48,11 @@ public class HiZGeneration : MonoBehaviour
             _hiZDepthTexture = null;
         }
 
+        if (_generateBufferMaterial != null)
+        {
+            Destroy(_generateBufferMaterial);
+        }
+
         if (Instance == this)
         {
             Instance = null;
@@ -58,6 +63,8 @@ public class HiZGeneration : MonoBehaviour
     {
         int size = GetSize();
         int numMips = (int)Mathf.Floor(Mathf.Log(size, 2));
+        EnsureTexture(size);
+        HiZDepthTexture = _hiZDepthTexture;
 
         RenderTargetIdentifier hiZMap = new RenderTargetIdentifier(HiZDepthTexture);
 

@@ -142,6 +142,9 @@ public class InstancedRenderer : MonoBehaviour
         }
         
         if (_commandBuffer != null) {
+            if (_hookedCam != null) {
+                _hookedCam.RemoveCommandBuffer(CameraEvent.AfterGBuffer, _commandBuffer);
+            }
             _commandBuffer.Dispose();
         }
         
@@ -150,10 +153,17 @@ public class InstancedRenderer : MonoBehaviour
         }
         
         if (_depthCommandBuffer != null) {
+            if (_hookedCam != null) {
+                _hookedCam.RemoveCommandBuffer(CameraEvent.BeforeLighting, _depthCommandBuffer);
+            }
             _depthCommandBuffer.Dispose();
         }
         
         if (_shadowCommandBuffer != null) {
+            if (DayNightController.Instance != null && DayNightController.Instance._SunLight != null) {
+                DayNightController.Instance._SunLight.RemoveCommandBuffer(LightEvent.AfterShadowMapPass, _shadowCommandBuffer);
+                DayNightController.Instance.MoonLight.RemoveCommandBuffer(LightEvent.AfterShadowMapPass, _shadowCommandBuffer);
+            }
             _shadowCommandBuffer.Dispose();
         }
     }
@@ -196,11 +206,11 @@ public class InstancedRenderer : MonoBehaviour
                 continue;
             }
 
-            totalAdded++;
             var meshFilter = rend.GetComponent<MeshFilter>();
             var mesh = meshFilter.sharedMesh;
 
             if (mesh == null) {
+                totalSkipped++;
                 continue;
             }
 
@@ -221,6 +231,9 @@ public class InstancedRenderer : MonoBehaviour
                 }
                 
                 rend.enabled = false;
+                totalAdded++;
+            } else {
+                totalSkipped++;
             }
         }
         
@@ -377,7 +390,9 @@ public class InstancedRenderer : MonoBehaviour
         }
         
         if (_commandBuffer != null) {
-            cam.RemoveCommandBuffer(CameraEvent.AfterGBuffer, _commandBuffer);
+            if (_hookedCam != null) {
+                _hookedCam.RemoveCommandBuffer(CameraEvent.AfterGBuffer, _commandBuffer);
+            }
             _commandBuffer.Dispose();
         }
         
@@ -414,13 +429,16 @@ public class InstancedRenderer : MonoBehaviour
         //which is then used to cull the rendering.
 
         if (_depthCommandBuffer != null) {
-            cam.RemoveCommandBuffer(CameraEvent.BeforeLighting, _depthCommandBuffer);
+            if (_hookedCam != null) {
+                _hookedCam.RemoveCommandBuffer(CameraEvent.BeforeLighting, _depthCommandBuffer);
+            }
             _depthCommandBuffer.Dispose();
         }
         
         _depthCommandBuffer = new CommandBuffer(){name = "InstancedDepthHiZ"};
         HiZGeneration.Instance.SetUp(_depthCommandBuffer);
         cam.AddCommandBuffer(CameraEvent.BeforeLighting, _depthCommandBuffer);
+        _hookedCam = cam;
     }
     
     /// <summary>
@@ -698,7 +716,7 @@ public class InstancedRenderer : MonoBehaviour
         var index = _instance._batches.IndexOf(batch);
         _instance._batches.RemoveAt(index);
         
-        if (_instance._batchesProcessed >= index) {
+        if (_instance._batchesProcessed > index) {
             _instance._batchesProcessed--;
         }
     }
@@ -731,6 +749,8 @@ public class InstancedRenderer : MonoBehaviour
     private Camera _setUpFor;
     
     private Camera _mainCam;
+
+    private Camera _hookedCam;
 
     [Serializable]
     public class LodGroup

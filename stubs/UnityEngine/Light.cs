@@ -15,5 +15,10 @@ namespace UnityEngine
         {
             _commandBuffers.Add(new KeyValuePair<LightEvent, CommandBuffer>(evt, buffer));
         }
+
+        public void RemoveCommandBuffer(LightEvent evt, CommandBuffer buffer)
+        {
+            _commandBuffers.Remove(new KeyValuePair<LightEvent, CommandBuffer>(evt, buffer));
+        }
     }
 }
