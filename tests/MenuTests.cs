@@ -60,6 +60,25 @@ public class MenuTests {
     });
 
     [Fact]
+    public void CommunityFromTheOptionsGoesBackThereAndOddMenuInputThrowsNothing() => Fresh.Run(() => {
+        Play.Start();
+        new GameObject("Empty").AddComponent<SelectableControllerNavigation>();
+        Play.Until(() => { Play.Run("press S"); return EventSystem.current.currentSelectedGameObject.name == "options"; }, 3);
+        Play.Run("press Return");
+        MainMenu.Instance.OpenCommunity();
+        Assert.False(MainMenu.Instance.TitleGroup.activeSelf);
+        Play.Run("press Escape");
+        Assert.Equal(MenuController._state.options, MainMenu.Instance.Controller.current);
+        Assert.True(MainMenu.Instance.OptionsGroup.activeSelf);
+        Assert.False(MainMenu.Instance.TitleGroup.activeSelf);
+        Play.Run("press Return");
+        EventSystem.current.SetSelectedGameObject(null);
+        Play.Run("press D", "press A");
+        Assert.DoesNotContain("Exception: System.ArgumentOutOfRange", Play.Log.ToString());
+        Assert.DoesNotContain("ProcessKeyPressDelayed", Play.Log.ToString());
+    });
+
+    [Fact]
     public void LanguageOptionTurnsTheTextsIntoRussianAndBack() => Fresh.Run(() => {
         Play.Start();
         Assert.True(PunkPlayerPrefs.HasKey("Language"));

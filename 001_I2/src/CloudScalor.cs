@@ -7,7 +7,7 @@ public class CloudScalor : MonoBehaviour {
     private float _lastSize;
 
     private void Awake() {
-        baseScale = transform.lossyScale;
+        baseScale = transform.localScale;
         cols = GetComponentsInChildren<Collider>();
         origin = transform.localPosition;
     }

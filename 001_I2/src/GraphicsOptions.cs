@@ -137,6 +137,7 @@ public class GraphicsOptions : MonoBehaviour {
 
 	IEnumerator ProcessKeyPressDelayed(bool increment) {
 		GameObject currentSelectedButton = EventSystem.current.currentSelectedGameObject;
+		yield return null;
 
 		//check if that press was on change
 		if(currentSelectedButton != EventSystem.current.currentSelectedGameObject) {
@@ -172,14 +173,14 @@ public class GraphicsOptions : MonoBehaviour {
 		}
 
 		//If we can't find the button, look to the left right buttons
-		if(!found) {
+		if(!found && currentSelectedButton != null) {
 			Selectable selectedButton = currentSelectedButton.GetComponent<Button>();
 
 			if(selectedButton != null) {
 				if(increment) {
-					selectedButton.FindSelectableOnRight().Select();
+					if(selectedButton.FindSelectableOnRight() != null) selectedButton.FindSelectableOnRight().Select();
 				} else {
-					selectedButton.FindSelectableOnLeft().Select();
+					if(selectedButton.FindSelectableOnLeft() != null) selectedButton.FindSelectableOnLeft().Select();
 				}
 			}
 		}

@@ -306,7 +306,7 @@ public class MainMenu : MonoBehaviour {
 			Controller.SwitchState( MenuController._state.online );
 			OnlineFade.gameObject.SetActive( true );
 		}
-		StartCoroutine( OnlineFadeCo( show ) );
+		_onlineFadeCo = StartCoroutine( OnlineFadeCo( show ) );
 	}
 	IEnumerator OnlineFadeCo( bool show )
 	{
@@ -356,7 +356,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		else
 		{
-			ToggleMenuStates( MenuController._state.community );
+			Controller.SwitchState( MenuController._state.community );
 			OptionsGroup.SetActive( false );
 		}
 
@@ -372,7 +372,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		else
         {
-			ToggleMenuStates( MenuController._state.options );
+			Controller.SwitchState( MenuController._state.options );
 			OptionsGroup.SetActive( true );
 		}
 		

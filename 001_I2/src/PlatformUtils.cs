@@ -56,7 +56,8 @@ public static class PlatformUtils
                 var buff = new byte[fileSize];
                 var successSize = SteamRemoteStorage.FileRead(fileName, buff, fileSize);
                 Debug.Log("Expecting " + fileSize + " bytes, found " + successSize);
-                onLoadSuccess(buff);
+                if (successSize == fileSize) onLoadSuccess(buff);
+                else onLoadFail?.Invoke();
                 return;
             }
 
@@ -133,7 +134,7 @@ public static class PlatformUtils
             var success = SteamRemoteStorage.FileWrite(fileName, byteArray, byteArray.Length);
             Debug.Log("File writing successful- " + success);
 
-            onComplete?.Invoke(true);
+            onComplete?.Invoke(success);
             return;
         }
         else if (_usingSteam)

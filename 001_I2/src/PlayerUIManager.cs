@@ -91,10 +91,13 @@ public class PlayerUIManager : MonoBehaviour
         }
     }
 
+    Coroutine _notificationCo;
+
     public void ShowNotification(string text)
     {
         notificationLabel.text = text;
-        StartCoroutine(BaseCapturedNotificationCoroutine());
+        if (_notificationCo != null) StopCoroutine(_notificationCo);
+        _notificationCo = StartCoroutine(BaseCapturedNotificationCoroutine());
     }
 
     IEnumerator BaseCapturedNotificationCoroutine()

@@ -91,7 +91,7 @@ public class PunkLog : ScriptableObject
             _hasLoaded = true;
         }
 
-        if (_instance == null || ((int) type) >= _instance.Severities.Length)
+        if (_instance == null || ((int) type) >= _instance.BuildSeverities.Length)
             return severity >= LogSeverity.Error;
 
         return severity >= _instance.BuildSeverities[(int)type];

@@ -51,6 +51,7 @@ public class SFXContainer
         }
 
         _initVolume = volume;
+        _allSfx.RemoveAll(sfx => sfx.source == null);
         _allSfx.Add(this);
     }
 
@@ -80,6 +81,7 @@ public class SFXContainer
 
     public static void ChangeSFXVol(float vol)
     {
+        _allSfx.RemoveAll(sfx => sfx.source == null);
         foreach (var sfx in _allSfx)
         {
             sfx.volume = sfx._initVolume * vol;

@@ -70,7 +70,7 @@ public class SelectableControllerNavigation : MonoBehaviour {
     }
     
     private void OnEnable() {
-        SelectCurrentIndex();
+        if (_selectables.Count > 0) SelectCurrentIndex();
     }
 
     private void TrimSelectablesList() {
