@@ -100,6 +100,21 @@ public class FlightTests {
     });
 
     [Fact]
+    public void AFullBlackInsideTheCloudLeavesTheNextPassThroughItShown() => Fresh.Run(() => {
+        Play.Start();
+        Play.Fly();
+        BirdMovement bird = Play.Bird;
+        BirdFlyThroughThingsEffect fx = BirdFlyThroughThingsEffect.Instance;
+        BirdController.Instance.SetSpawn(new Vector3(0f, 60f, 530f), Quaternion.identity);
+        Until(() => bird.CloudSpray.emission.enabled, 120);
+        fx.GoFullBlack();
+        Play.Run("frames 300");
+        BirdController.Instance.SetSpawn(new Vector3(0f, 60f, 530f), Quaternion.identity);
+        Until(() => bird.transform.position.z > 560f, 120);
+        Assert.True(bird.CloudSpray.emission.enabled && fx.FlyThroughs[1].source.volume > 0f);
+    });
+
+    [Fact]
     public void SpeedRulesPushTowardsTheSpeedBands() => Fresh.Run(() => {
         Play.Start();
         BirdMovement bird = Play.Bird;

@@ -119,6 +119,7 @@ public class BirdAudio : MonoBehaviourPun {
       return;
     }
     float level = 0;
+    fadeTwo = BirdMovement.Instance.OnCave ? Mathf.Clamp01(fadeTwo + Time.deltaTime * 0.5f) : 0;
     if (BirdMovement.Instance.OnCave)
     {
         level = Mathf.Lerp(minSend, maxSend, fadeTwo) - 80f;    

@@ -261,7 +261,7 @@ public class BirdController : MonoBehaviourPun {
       || Input.GetMouseButtonDown(2)) {
       _birdMovement.Tweet();
     }
-    if(Input.GetKeyDown(KeyCode.E) || Input.GetMouseButton(3)) {
+    if(Input.GetKeyDown(KeyCode.E) || Input.GetMouseButtonDown(3)) {
       _birdMovement.Spin(1);
     }
     if(BirdControls.LeftRoll.WasPressed)
@@ -348,6 +348,7 @@ public class BirdController : MonoBehaviourPun {
       accelerate -= BirdControls.Decel.Value;
       if(_boostRemaining > 0 && device.RightTrigger.IsPressed) {
         accelerate += BirdControls.Accel.Value;
+        _boostRemaining -= Time.deltaTime;
       } else if(_boostRemaining < 3) {
         _boostRemaining += Time.deltaTime / 3f;
       }

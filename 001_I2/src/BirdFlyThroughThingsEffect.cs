@@ -79,11 +79,10 @@ public class BirdFlyThroughThingsEffect : MonoBehaviour
     {
         for (int i = 0; i < FlyThroughs.Length; i++)
         {
+            if (MainMenu.Instance.Paused) FlyThroughs[i].source.Pause();
+            else FlyThroughs[i].source.Play();
             if(FlyThroughs[i].UseParticle)
             {
-                if (MainMenu.Instance.Paused) FlyThroughs[i].source.Pause();
-                else FlyThroughs[i].source.Play();
-
                     if (MainMenu.Instance.Paused)
             {
                 FlyThroughs[i].mainMod.simulationSpeed = 0;
@@ -233,7 +232,7 @@ public class BirdFlyThroughThingsEffect : MonoBehaviour
         {
             if (tag == FlyThroughs[i].TagName)
             {
-                _in[i]--;
+                _in[i] = Mathf.Max(_in[i] - 1, 0);
                 if (_in[i] <= 0)
                 {
                     if(FlyThroughs[i].UseParticle)
@@ -261,6 +260,7 @@ public class BirdFlyThroughThingsEffect : MonoBehaviour
             yield return Timing.WaitForOneFrame;
             t += Time.deltaTime/0.3f;
         }
+        _colorGrading.saturation.Override(_saturationStart - (activate ? 80 : 0));
 
         _rewindCo = CoroutineHandle.Null;
     }

@@ -267,6 +267,7 @@ public class BirdMovement : MonoBehaviourPun
                 if (Photon.Pun.PhotonNetwork.OfflineMode)
                 {
                     Destroy(this.gameObject);
+                    return;
                 }
             }
 
@@ -1278,7 +1279,7 @@ public class BirdMovement : MonoBehaviourPun
     {
         if ((Photon.Pun.PhotonNetwork.IsConnected && photonView.IsMine == false))
             return;
-        BirdChestNode.localRotation = Quaternion.Euler(BirdChestNode.localRotation.x, BirdChestNode.localRotation.y, -175 - (_rawPitchInput * 20));
+        BirdChestNode.localRotation = Quaternion.Euler(BirdChestNode.localEulerAngles.x, BirdChestNode.localEulerAngles.y, -175 - (_rawPitchInput * 20));
         if (Rigidbody.isKinematic == true)
         {
             return;
@@ -1554,7 +1555,7 @@ public class BirdMovement : MonoBehaviourPun
             double ts;
             DateTime s = DateTime.UtcNow;
             var dtDateTime = s.ToUniversalTime();
-            ts = (dtDateTime.Subtract(new DateTime(2018, 1, 1).ToUniversalTime())).TotalMilliseconds;
+            ts = (dtDateTime.Subtract(new DateTime(2018, 1, 1, 0, 0, 0, DateTimeKind.Utc))).TotalMilliseconds;
             photonView.RPC(nameof(SetTheCloudSpinnerRemote), Photon.Pun.RpcTarget.AllViaServer, ts);
         }
     }

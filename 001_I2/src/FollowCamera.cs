@@ -173,7 +173,7 @@ public class FollowCamera : MonoBehaviour {
 		_target = _target + (_rollDir * BirdPushValue * Scale); // offset for banking
 
 		var damping = 1.1f * Time.deltaTime;
-		if(_lastLookInput - Time.time < 0.5f) {
+		if(Time.time - _lastLookInput < 0.5f) {
 			damping = 0.01f * Time.deltaTime;
 		}
 
