@@ -1,6 +1,8 @@
 // The world along the flight line: fruit, rune, props, biomes, day and night, fly camera, screenshots, Discord.
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -54,6 +56,10 @@ public class WorldTests {
         Reacts(() => chime.ChimeSound.source.isPlaying, "chime");
         WiskFX fire = Find<WiskFX>();
         Reacts(() => fire.currentTime > 0f && fire.l.intensity > 0f, "campfire");
+        Play.Run("frames 30"); // the coals fade with the fire's light
+        object coals = typeof(Renderer).GetField("_block", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fire.Coals);
+        var values = (IDictionary)coals.GetType().GetField("_values", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(coals);
+        Assert.True(fire.l.color != fire.light && (Color)values[Shader.PropertyToID("_EmissiveColor")] == fire.l.color, "coals fade");
         CrystalPing crystal = Find<CrystalPing>();
         Reacts(() => crystal.locked && crystal.GetComponent<AudioSource>().isPlaying, "crystal");
         for (int i = 0; i < 7; i++) {
@@ -107,6 +113,11 @@ public class WorldTests {
         Vector3 from = cam.position;
         Play.Run("pad LeftStick 0 1", "pad RightTrigger 1", "frames 60", "pad LeftStick 0 0", "pad RightTrigger 0");
         Assert.True(cam.position.z > from.z + 20f && cam.position.y > from.y + 20f, "flown forward and up");
+        // look steeply down and pin the ground there: the camera keeps aiming at the pin point
+        Play.Run("pad RightStick 0 1", "frames 75", "pad RightStick 0 0", "pad LeftStickButton 1", "frames 1", "pad LeftStickButton 0", "frames 30");
+        Transform pin = Find<FlyCamera>().PinPoint.transform;
+        Assert.True(pin.gameObject.activeSelf && pin.position.y < 1f);
+        Assert.True(Vector3.Angle(cam.forward, pin.position - cam.position) < 1f, "aims at the pin point");
         Play.Run("frames 70", "press F1", "frames 70", "press F3");
         Assert.False(FlyCameraManager.Active);
         Assert.Null(Find<FlyCamera>());

@@ -445,8 +445,8 @@ public class DayNightController : MonoBehaviour {
     IEnumerator SmoothTimeOfDayCatchup(Vector3 someVec) {
         float t = 0;
         while(t < 1f) {   //Local to server
-            Vector4.Lerp(_someVector, someVec, Time.unscaledDeltaTime);
-            _someVector = Quaternion.Euler(0, 0, Time.deltaTime * 180 / (_someVector.y >= 0 ? DayLength * TimeScale : NightLength * TimeScale)) * _someVector;
+            _someVector = Vector4.Lerp(_someVector, someVec, Time.unscaledDeltaTime);
+            someVec = Quaternion.Euler(0, 0, Time.deltaTime * 180 / (someVec.y >= 0 ? DayLength * TimeScale : NightLength * TimeScale)) * someVec;
             yield return null;
 
             t += Time.unscaledDeltaTime;

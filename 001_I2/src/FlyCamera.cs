@@ -166,7 +166,7 @@ public class FlyCamera : MonoBehaviour
             Vector3 wantDir = (PinPoint.transform.position - curPos).normalized;
 
             float horizontalAngle = Mathf.Atan2(wantDir.x, wantDir.z) * Mathf.Rad2Deg;
-            float verticalAngle = Mathf.Atan(-wantDir.y) * Mathf.Rad2Deg;
+            float verticalAngle = Mathf.Asin(-wantDir.y) * Mathf.Rad2Deg;
             Vector3 wantDirDeg = new Vector3(verticalAngle, horizontalAngle, 0);
 
             curDir = Vector3.RotateTowards(curDir, wantDirDeg, 10, 360 * Time.deltaTime);
@@ -181,7 +181,7 @@ public class FlyCamera : MonoBehaviour
         Vector3 wantDir = (PinPoint.transform.position - transform.localPosition).normalized;
 
         float horizontalAngle = Mathf.Atan2(wantDir.x, wantDir.z) * Mathf.Rad2Deg;
-        float verticalAngle = Mathf.Atan(-wantDir.y) * Mathf.Rad2Deg;
+        float verticalAngle = Mathf.Asin(-wantDir.y) * Mathf.Rad2Deg;
         Vector3 wantDirDeg = new Vector3(verticalAngle, horizontalAngle, 0);
 
         curDir = wantDirDeg;

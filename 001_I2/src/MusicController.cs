@@ -93,7 +93,7 @@ public class MusicController : MonoBehaviour
 			yield return null;
 		}
 
-		currentSource.Stop();
+		source.Stop();
 	}
 
 	public void PlayNewSong(AudioSource newSource)

@@ -23,8 +23,8 @@ public class SandPillarSound : MonoBehaviour
         loopSource.spatialBlend = 1f;
         loopSource.minDistance = 10;
         loopSource.maxDistance = 50;
-        loopSource.time = Random.Range(0f, 4f);
         loopSource.clip = sandLoopClip;
+        loopSource.time = Random.Range(0f, 4f);
         loopSource.loop = true;
         loopSource.volume = 1f;
         loopSource.Play();

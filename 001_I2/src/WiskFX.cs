@@ -21,6 +21,7 @@ public class WiskFX : MonoBehaviour
     public Light l;
 
     private float loopVolume = 1;
+    private Coroutine fadeOut;
 
 
     public float currentTime;
@@ -79,7 +80,8 @@ public class WiskFX : MonoBehaviour
         loopSource.volume = loopVolume;
         loopSource.Play();
 
-        StartCoroutine(FadeOutSound());
+        if (fadeOut != null) StopCoroutine(fadeOut);
+        fadeOut = StartCoroutine(FadeOutSound());
     }
 
     private void Update()
@@ -95,7 +97,7 @@ public class WiskFX : MonoBehaviour
         l.intensity = baseBrightness - ((1f - (currentTime)) * baseBrightness);
         l.color = c;
 
-        props.SetColor("_EmissiveColor", light);
+        props.SetColor("_EmissiveColor", c);
         Coals.SetPropertyBlock(props);
     }
 
