@@ -29,6 +29,6 @@ public class ConsoleTests {
         Assert.Equal(2.5f, got);
         Play.Send("Speed fast");
         Assert.Contains("couldn't parse 'fast' to type System.Single", Play.Log.ToString());
-        Assert.Equal(0f, got);
+        Assert.Equal(2.5f, got);
     });
 }

@@ -54,10 +54,15 @@ public class NetTests {
         int birds = Object.FindObjectsOfType<BirdController>().Length;
         Play.Run("press T", "frames 10");
         Assert.Equal(birds, Object.FindObjectsOfType<BirdController>().Length);
+        // Another player's bird announced in the room goes when the player disconnects.
+        Play.Bird.GetComponent<PhotonView>().RPC("SpawnNewPlayer", RpcTarget.All, Vector3.zero, Quaternion.identity, 2001, 2002);
+        Play.Run("frames 5");
+        Assert.Equal(birds + 1, Object.FindObjectsOfType<BirdController>().Length);
 
         SeamlessNetManager.Instance.Disconnect();
         Play.Run("frames 5");
         Assert.Equal(SeamlessNetManager.NetState.Offline, SeamlessNetManager.ManagerState);
         Assert.False(PhotonNetwork.IsConnected);
+        Assert.Equal(birds, Object.FindObjectsOfType<BirdController>().Length);
     });
 }

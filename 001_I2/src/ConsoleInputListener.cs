@@ -32,6 +32,7 @@ public static class ConsoleInputListener
         _listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
         Thread th = new Thread(PortListenerThread);
+        th.IsBackground = true;
         th.Start();
 
         ListenFor("Help", ListMethods);
@@ -85,35 +86,45 @@ public static class ConsoleInputListener
                 }
 
                 // An incoming connection needs to be processed.
-                string data = null;
-                while (true)
+                try
                 {
-                    int bytesRec = handler.Receive(bytes);
-                    if (bytesRec == 0)
-                        break;
-                    data += Encoding.ASCII.GetString(bytes,0,bytesRec);
-                    if (data.IndexOf("<EOF>", StringComparison.Ordinal) > -1)
+                    string data = null;
+                    while (true)
                     {
-                        break;
+                        int bytesRec = handler.Receive(bytes);
+                        if (bytesRec == 0)
+                            break;
+                        data += Encoding.ASCII.GetString(bytes,0,bytesRec);
+                        if (data.IndexOf("<EOF>", StringComparison.Ordinal) > -1)
+                        {
+                            break;
+                        }
                     }
-                }
 
-                // Queue the data for the main thread.
-                if(!string.IsNullOrEmpty(data) && data.IndexOf("<EOF>", StringComparison.Ordinal) > -1)
+                    // Queue the data for the main thread.
+                    if(!string.IsNullOrEmpty(data) && data.IndexOf("<EOF>", StringComparison.Ordinal) > -1)
+                    {
+                        data = data.Remove(data.IndexOf("<EOF>", StringComparison.Ordinal));
+                        lock (Input)
+                        {
+                            Input.Add(data);
+                        }
+                    }
+
+                    // Echo the data back to the client.
+                    byte[] msg = Encoding.ASCII.GetBytes(data ?? string.Empty);
+
+                    handler.Send(msg);
+                    handler.Shutdown(SocketShutdown.Both);
+                }
+                catch (SocketException e)
                 {
-                    data = data.Remove(data.IndexOf("<EOF>", StringComparison.Ordinal));
-                    lock (Input)
-                    {
-                        Input.Add(data);
-                    }
+                    Debug.LogFormat("SocketException : {0}", e.ToString());
                 }
-
-                // Echo the data back to the client.
-                byte[] msg = Encoding.ASCII.GetBytes(data ?? string.Empty);
-
-                handler.Send(msg);
-                handler.Shutdown(SocketShutdown.Both);
-                handler.Close();
+                finally
+                {
+                    handler.Close();
+                }
             }
         }
         catch (Exception e)
@@ -174,6 +185,7 @@ public static class ConsoleInputListener
                 catch (Exception)
                 {
                     Debug.LogError($"couldn't parse '{components[i+1]}' to type {parameters[i].ParameterType}");
+                    return;
                 }
             }
 

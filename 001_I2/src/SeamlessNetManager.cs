@@ -136,6 +136,10 @@ public class SeamlessNetManager : MonoBehaviourPunCallbacks {
         if (PhotonNetwork.IsConnected || ManagerState == NetState.WaitingOnConnect) {
             PhotonNetwork.Disconnect();
         }
+        // OnDisconnected comes later and finds the state Offline, so the room's other birds go here.
+        if (ManagerState == NetState.InRoom) {
+            BirdMovement.DestroyNonInstanceBirds();
+        }
         ManagerState = NetState.Offline;
     }
 
