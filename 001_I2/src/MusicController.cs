@@ -85,11 +85,12 @@ public class MusicController : MonoBehaviour
 	{
 		float dur = 2f;
 		float i = dur;
+		float startVolume = source.volume;
 
 		while (i > 0)
 		{
 			i -= Time.deltaTime;
-			source.volume *= i / dur;
+			source.volume = startVolume * i / dur;
 			yield return null;
 		}
 
