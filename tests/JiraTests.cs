@@ -12,13 +12,13 @@ using Xunit;
 public class JiraTests {
     const string User = "tester@example.com", Token = "secret";
 
-    // Starts the JIRA stand-in; answers its URL.
-    static string StartJira() {
+    // Starts the JIRA stand-in (with no project for null); answers its URL.
+    static string StartJira(string project = "GAME=Game Project") {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        new Thread(() => JiraServer.Program.Main(new[] { port.ToString(), User, Token, "GAME=Game Project" })) { IsBackground = true }.Start();
+        new Thread(() => JiraServer.Program.Main(new[] { port.ToString(), User, Token, project }.Where(a => a != null).ToArray())) { IsBackground = true }.Start();
         for (int i = 0; i < 100; i++)
             try {
                 new TcpClient("127.0.0.1", port).Dispose();
@@ -48,6 +48,9 @@ public class JiraTests {
         Play.Run("type Bug Name = Bird falls");
         Play.Until(() => Host.GuiLabels.Contains("Similar:"));
         Assert.Contains("Bird falls through the sea", Host.GuiLabels);
+        Play.Run("type Bug Name =", "click Submit Bug");
+        Play.Until(() => Host.GuiLabels.Contains("FAIL"));
+        Assert.Contains("FAIL", Host.GuiLabels);
 
         string held = null;
         VClient.GetIssue("GAME-1", json => held = json);
@@ -64,7 +67,7 @@ public class JiraTests {
 
     [Fact]
     public void WrongTokenFailsAndReachesTheCallbackAsNull() => Fresh.Run(() => {
-        string url = StartJira();
+        string url = StartJira(null);
         Connect(url, "wrong");
         Play.Until(() => Host.GuiLabels.Any(label => label.StartsWith("FAIL")));
         Assert.Contains(Host.GuiLabels, label => label.StartsWith("FAIL"));
@@ -74,6 +77,10 @@ public class JiraTests {
         VClient.GetServerInfo(json => answer = json);
         Play.Until(() => answer != "none");
         Assert.Null(answer);
+
+        Play.Run("type JIRA App Key = " + Token, "click Connect");
+        Play.Until(() => Host.GuiLabels.Contains("No Projects"));
+        Assert.Contains("No Projects", Host.GuiLabels);
     });
 
     [Fact]
@@ -83,7 +90,11 @@ public class JiraTests {
         config.JiraUrl = url;
         config.Username = User;
         config.AppKey = Token;
-        VClient.Init();
+        VanadiumConfig.SaveConfig(config);
+        string created = "none";
+        VClient.CreateIssue(new BasicIssue("GAME-0"), json => created = json);
+        Play.Until(() => created != "none");
+        Assert.Null(created); // a key alone is no issue's fields: turned down
         string answer = null;
         System.Action<string> take = json => answer = json;
         System.Func<string, Dictionary<string, object>> call = name => {
@@ -119,8 +130,12 @@ public class JiraTests {
         var fields = (Dictionary<string, object>)got["fields"];
         Assert.Equal("Rune hums off key", Issue.Parse(got).Summary);
         Assert.Equal("Done", Issue.Parse(got).Status.Name);
-        Comment comment = Comment.Parse(((List<object>)((Dictionary<string, object>)fields["comment"])["comments"])[0] as Dictionary<string, object>);
+        var commentJson = ((List<object>)((Dictionary<string, object>)fields["comment"])["comments"])[0] as Dictionary<string, object>;
+        var role = new Dictionary<string, object> { { "type", "role" }, { "value", "Developers" } };
+        commentJson["visibility"] = role;
+        Comment comment = Comment.Parse(commentJson);
         Assert.Equal("Seen twice", comment.Body);
+        Assert.Equal(Visibility.VisibleType.ROLE, comment.Visibility.Type);
         Assert.Equal(1, Watchers.Parse(fields["watches"] as Dictionary<string, object>).NumWatchers);
         GameData back = GameData.Parse(Json.Deserialize((string)fields["customfield_10037"]) as Dictionary<string, object>);
         Assert.Equal(where.Position, back.Position);
@@ -128,5 +143,16 @@ public class JiraTests {
         var history = ((List<object>)((Dictionary<string, object>)got["changelog"])["histories"]).Last() as Dictionary<string, object>;
         ChangelogItem change = ChangelogItem.Parse(((List<object>)history["items"])[0] as Dictionary<string, object>);
         Assert.Equal("Done", change.To_String);
+
+        Worklog worklog = Worklog.Parse(new Dictionary<string, object> { { "self", url + "/rest/api/latest/issue/10000/worklog/1" }, { "issueId", "10000" },
+            { "created", "2024-05-01T10:00:00.000+00:00" }, { "updated", "2024-05-01T10:00:00.000+00:00" }, { "started", "2024-05-01T09:00:00.000+00:00" }, { "timeSpentSeconds", 3600L }, { "visibility", role } });
+        Assert.Equal(60, worklog.MinutesSpent);
+        Assert.Equal("Developers", worklog.Visibility.Value);
+    }, () => {
+        Play.Start();
+        string answer = null;
+        VClient.AddAttachment("GAME-1", "shot.png", new byte[] { 1 }, (string json) => answer = json);
+        Play.Until(() => answer != null);
+        Assert.Contains("shot.png", answer);
     });
 }

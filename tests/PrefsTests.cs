@@ -47,6 +47,11 @@ public class PrefsTests {
             Assert.True(VPrefs.BytesToObject(data.ToArray(), out object read, ref index));
             Assert.Equal(value, read);
         }
+        data.Clear();
+        VPrefs.SaveObjToBytes(data, new string('x', 20000));
+        index = 0;
+        Assert.True(VPrefs.BytesToObject(data.ToArray(), out object longText, ref index));
+        Assert.Equal(20000, ((string)longText).Length);
 
         VPrefs.SetInt("Quality", 2);
         VPrefs.SetFloat("Volume", 0.5f);
@@ -59,5 +64,9 @@ public class PrefsTests {
         Assert.Equal(0.5f, VPrefs.GetFloat("Volume"));
         Assert.Equal("Птица", VPrefs.GetString("Name", null));
         Assert.False(VPrefs.HasKey("Language"));
+    }, () => File.WriteAllBytes(VPrefs.FileName, File.ReadAllBytes(VPrefs.FileName)[..15]), () => {
+        VPrefs.LoadVPrefs(); // cut inside Volume's float
+        Assert.Equal(2, VPrefs.GetInt("Quality"));
+        Assert.False(VPrefs.HasKey("Volume"));
     });
 }

@@ -73,7 +73,7 @@ public static class PunkPlayerPrefs
                 Loaded[k] = v;
             }
         }
-        catch (ArgumentOutOfRangeException e)
+        catch (ArgumentException e)
         {
             Debug.LogError(e);
         }
@@ -190,7 +190,7 @@ public static class PunkPlayerPrefs
         else if (obj is string)
         {
             data.Add(3);
-            data.AddRange(BitConverter.GetBytes((short)Encoding.Unicode.GetByteCount((string)obj)));
+            data.AddRange(BitConverter.GetBytes((ushort)Encoding.Unicode.GetByteCount((string)obj)));
             data.AddRange(Encoding.Unicode.GetBytes((string)obj));
         }
         else if (obj is float)
@@ -226,7 +226,7 @@ public static class PunkPlayerPrefs
                 index += 4;
                 break;
             case 3:
-                var length = (int)BitConverter.ToInt16(data, index);
+                var length = (int)BitConverter.ToUInt16(data, index);
                 index += 2;
                 result = Encoding.Unicode.GetString(data, index, length);
                 index += length;

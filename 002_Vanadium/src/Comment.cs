@@ -55,7 +55,7 @@ namespace Vanadium
             var createdDate = DateTime.Parse((string) WebUtils.Get(json, "created"));
             var updatedDate = DateTime.Parse((string) WebUtils.Get(json, "updated"));
 
-            var visibility = Visibility.Parse(json);
+            var visibility = Visibility.Parse(WebUtils.Get(json, "visibility") as Dictionary<string, object>);
 
             return new Comment(selfUri, body, author, updateAuthor, createdDate, updatedDate, visibility, id);
         }

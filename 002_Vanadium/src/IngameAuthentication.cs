@@ -43,7 +43,7 @@ namespace Vanadium
             if (GUILayout.Button("Connect"))
             {
                 VClient.Init();
-                VClient.GetServerInfo(ServerInfoHandler);
+                request = VClient.GetServerInfo(ServerInfoHandler);
             }
             GUILayout.EndHorizontal();
 

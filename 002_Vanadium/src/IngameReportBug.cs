@@ -101,6 +101,12 @@ namespace Vanadium
                 GUILayout.EndScrollView();
                 return;
             }
+            if (_projects.Count == 0)
+            {
+                GUILayout.Label("No Projects");
+                GUILayout.EndScrollView();
+                return;
+            }
             GUILayout.BeginHorizontal();
             GUILayout.Label("Project:");
             GUILayout.Label(_projectNames[_selectedProject]);
@@ -294,7 +300,7 @@ namespace Vanadium
 
             var rawDict = Json.Deserialize(rawJson) as Dictionary<string, object>;
 
-            _status = WebUtils.Get(rawDict, "key", null) as string;
+            _status = WebUtils.Get(rawDict, "key", "FAIL") as string;
             IssueSummary = string.Empty;
             IssueDescription = string.Empty;
             IssuePriority = (2);

@@ -101,6 +101,8 @@ namespace Vanadium
         /// </summary>
         public static UnityWebRequestAsyncOperation CreateIssue(BasicIssue issue, Action<string> callback = null)
         {
+            Ensure();
+
             var decodedData = MiniJSON.Json.Serialize(issue);
             UnityWebRequest createIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue", decodedData);
             _auth.Auth(createIssueRequest);
@@ -115,6 +117,8 @@ namespace Vanadium
 
         public static UnityWebRequestAsyncOperation UpdateIssue(BasicIssue issue, Action<string> callback = null)
         {
+            Ensure();
+
             var decodedData = MiniJSON.Json.Serialize(issue);
             UnityWebRequest updateIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key, decodedData);
             _auth.Auth(updateIssueRequest);
@@ -129,6 +133,8 @@ namespace Vanadium
 
         public static UnityWebRequestAsyncOperation AddComment(Issue issue, string comment, Action<string> callback = null)
         {
+            Ensure();
+
             Dictionary<string, object> commentBody = new Dictionary<string, object>();
             commentBody.Add("body", comment);
             var decodedData = MiniJSON.Json.Serialize(commentBody);
@@ -145,6 +151,8 @@ namespace Vanadium
 
         public static UnityWebRequestAsyncOperation AddAttachment(BasicIssue issue, byte[] data, Action<string> callback = null)
         {
+            Ensure();
+
             UnityWebRequest addCommentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issue.Key + "/attachments", "attachment", data, "image/png");
             _auth.Auth(addCommentRequest);
 
@@ -158,6 +166,8 @@ namespace Vanadium
 
         public static UnityWebRequestAsyncOperation AddAttachment(string issueKey, string attachmentName, byte[] data, Action<string> callback = null)
         {
+            Ensure();
+
             UnityWebRequest addCommentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issueKey + "/attachments", attachmentName, data, "image/png");
             _auth.Auth(addCommentRequest);
 
@@ -171,6 +181,8 @@ namespace Vanadium
 
         public static UnityWebRequestAsyncOperation AddAttachment(string issueKey, string attachmentName, byte[] data, Action<UnityWebRequest> callback = null)
         {
+            Ensure();
+
             UnityWebRequest addCommentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issueKey + "/attachments", attachmentName, data, "image/png");
             _auth.Auth(addCommentRequest);
 
@@ -184,6 +196,8 @@ namespace Vanadium
 
         public static UnityWebRequestAsyncOperation TransitionIssue(Issue issue, string to, Action<string> callback = null)
         {
+            Ensure();
+
             Dictionary<string, object> transition = new Dictionary<string, object>();
             Dictionary<string, object> id = new Dictionary<string, object>();
             id.Add("id", to);
@@ -381,8 +395,7 @@ namespace Vanadium
         {
             Dictionary<string, object> sprintJson = MiniJSON.Json.Deserialize(rawJson) as Dictionary<string, object>;
 
-            object id;
-            sprintJson.TryGetValue("id", out id);
+            object id = WebUtils.Get(sprintJson, "id");
             _sprintId = id == null ? -1 : int.Parse(id.ToString());
 
             if(_config.Debug)

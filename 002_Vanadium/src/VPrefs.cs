@@ -65,9 +65,9 @@ namespace Vanadium
                         Loaded[key] = obj;
                 }
             }
-            catch (ArgumentOutOfRangeException aore)
+            catch (ArgumentException ae)
             {
-                Debug.LogError(aore);
+                Debug.LogError(ae);
             }
             catch (IndexOutOfRangeException ioore)
             {
@@ -178,7 +178,7 @@ namespace Vanadium
             else if (obj.GetType() == typeof(string))
             {
                 data.Add(3);
-                data.AddRange(BitConverter.GetBytes((short)Encoding.Unicode.GetByteCount((string)obj)));
+                data.AddRange(BitConverter.GetBytes((ushort)Encoding.Unicode.GetByteCount((string)obj)));
                 data.AddRange(Encoding.Unicode.GetBytes((string)obj));
             }
             else if (obj.GetType() == typeof(float))
@@ -210,7 +210,7 @@ namespace Vanadium
                     index += 4;
                     break;
                 case 3:
-                    short len = BitConverter.ToInt16(data, index);
+                    ushort len = BitConverter.ToUInt16(data, index);
                     index += 2;
                     result = Encoding.Unicode.GetString(data, index, len);
                     index += len;

@@ -56,9 +56,9 @@ namespace Vanadium
 
             DateTime startDate = DateTime.Parse((string)WebUtils.Get(json, "started"));
 
-            int minutesSpent = int.Parse(WebUtils.Get(json, "timeSpentSeconds").ToString());
+            int minutesSpent = int.Parse(WebUtils.Get(json, "timeSpentSeconds").ToString()) / 60;
 
-            Visibility visibility = Visibility.Parse(json);
+            Visibility visibility = Visibility.Parse(WebUtils.Get(json, "visibility") as Dictionary<string, object>);
 
             return new Worklog(self, issueId, author, updateAuthor, comment, creationDate, updateDate, startDate, minutesSpent, visibility);
         }

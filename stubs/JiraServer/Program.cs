@@ -7,12 +7,12 @@ namespace JiraServer
 {
     public static class Program
     {
-        // JiraServer PORT EMAIL API_TOKEN KEY=Name [KEY=Name ...]
+        // JiraServer PORT EMAIL API_TOKEN [KEY=Name ...]
         public static int Main(string[] args)
         {
-            if (args.Length < 4 || !int.TryParse(args[0], out int port) || args.Skip(3).Any(a => !a.Contains('=')))
+            if (args.Length < 3 || !int.TryParse(args[0], out int port) || args.Skip(3).Any(a => !a.Contains('=')))
             {
-                Console.Error.WriteLine("usage: JiraServer PORT EMAIL API_TOKEN KEY=Name [KEY=Name ...]");
+                Console.Error.WriteLine("usage: JiraServer PORT EMAIL API_TOKEN [KEY=Name ...]");
                 return 2;
             }
             string prefix = "http://127.0.0.1:" + port + "/";
