@@ -426,7 +426,7 @@ public class BirdMovement : MonoBehaviourPun
         }
         
         waterRate = 0;
-        RaycastHit dir;
+        RaycastHit surfaceHit;
         Vector3 rayCheckPosition = transform.position;
         Vector3 downVelocityOffset = rayCheckPosition + transform.forward * 3;
 
@@ -435,19 +435,19 @@ public class BirdMovement : MonoBehaviourPun
         if (overWater)
             maxCheckDist *= 1 + sampleHeight;
         downVelocityOffset.y = Mathf.Min(downVelocityOffset.y, transform.position.y+4);
-        OverSurface = Physics.Raycast(downVelocityOffset, Vector3.down, out dir, maxCheckDist, SprayMask, QueryTriggerInteraction.Ignore);
+        OverSurface = Physics.Raycast(downVelocityOffset, Vector3.down, out surfaceHit, maxCheckDist, SprayMask, QueryTriggerInteraction.Ignore);
             
-        RaycastHit waterDist;
+        RaycastHit waterHit;
         rayCheckPosition.y = Mathf.Min(rayCheckPosition.y,transform.position.y)+10;   
         
         float waterColliderOffsetAmt = _inWaterCollider ? 2 + _inWaterYPos - rayCheckPosition.y : 0;
         rayCheckPosition.y += waterColliderOffsetAmt;
-        overWater = Physics.Raycast(rayCheckPosition, Vector3.down, out waterDist, _Audio.AudioZones[0].MinMaxHeight.y+waterColliderOffsetAmt, WaterMask);
-        if (overWater && waterDist.collider.gameObject.layer != 4) overWater = false; //  in case we hit something other than the water surface
+        overWater = Physics.Raycast(rayCheckPosition, Vector3.down, out waterHit, _Audio.AudioZones[0].MinMaxHeight.y+waterColliderOffsetAmt, WaterMask);
+        if (overWater && waterHit.collider.gameObject.layer != 4) overWater = false; //  in case we hit something other than the water surface
 
         if (overWater || transform.position.y < _inWaterYPos)
         {
-            var newColHeight = waterDist.point.y;
+            var newColHeight = waterHit.point.y;
             if (newColHeight < _lastYPos || (newColHeight > _lastYPos && newColHeight>transform.position.y))
             {
                 _inWaterCollider = true;
@@ -467,9 +467,9 @@ public class BirdMovement : MonoBehaviourPun
         if (overWater)
         {
             //Use the water hit if it's closer than the surface hit
-            if (!OverSurface || dir.point.y < waterDist.point.y)
+            if (!OverSurface || surfaceHit.point.y < waterHit.point.y)
             {
-                dir = waterDist;
+                surfaceHit = waterHit;
             }
             OverSurface = true;
         }
@@ -480,32 +480,32 @@ public class BirdMovement : MonoBehaviourPun
         OnCave = Zones[(int) Biome.cave].InBiome;
         if (OverSurface)
         {
-            bool isWater = dir.transform.gameObject.layer == 4;
+            bool isWater = surfaceHit.transform.gameObject.layer == 4;
             SkimIndex = 2;
             if (isWater)
             {
                 SkimIndex = 3;
-                _inWaterYPos = dir.point.y;
-                if (Mathf.Abs(dir.point.y) < 1)
+                _inWaterYPos = surfaceHit.point.y;
+                if (Mathf.Abs(surfaceHit.point.y) < 1)
                 {
-                    var p = dir.point;p.y += waterSample;
-                    dir.point = p;
+                    var p = surfaceHit.point;p.y += waterSample;
+                    surfaceHit.point = p;
                 }
             }
 
-            if (dir.transform.gameObject.layer == 8)
+            if (surfaceHit.transform.gameObject.layer == 8)
             {
-                if (dir.textureCoord2.y > 0.5f)
+                if (surfaceHit.textureCoord2.y > 0.5f)
                 {
-                    SkimIndex = dir.textureCoord2.x < 0.5 ? 0 : 1;
+                    SkimIndex = surfaceHit.textureCoord2.x < 0.5 ? 0 : 1;
                 }
-                if (dir.textureCoord2.y < 0.5f)
+                if (surfaceHit.textureCoord2.y < 0.5f)
                 {
                     SkimIndex = 2;
                 }
             }
 
-            if (dir.transform.gameObject.layer == 8)
+            if (surfaceHit.transform.gameObject.layer == 8)
             {
                 if (transform.position.y > 568)
                 {
@@ -513,9 +513,9 @@ public class BirdMovement : MonoBehaviourPun
                 }
             }
             
-            float proximityToGround = 1-Mathf.Clamp01(((downVelocityOffset.y - dir.point.y)/maxCheckDist));
+            float proximityToGround = 1-Mathf.Clamp01(((downVelocityOffset.y - surfaceHit.point.y)/maxCheckDist));
             proximityToGround *= _speedMod;
-            float turn = -Vector3.Dot(dir.normal,transform.right) + 0.5f;
+            float turn = -Vector3.Dot(surfaceHit.normal,transform.right) + 0.5f;
             BirdController.Instance.SetVibration(proximityToGround * (1 - turn), proximityToGround * turn);
 
             if (isWater)
@@ -545,7 +545,7 @@ public class BirdMovement : MonoBehaviourPun
         var waterEm = DiveWater.emission;
         if (diving)
         {
-            float waterTurn = -Vector3.Dot(dir.normal, transform.right) + 0.5f;
+            float waterTurn = -Vector3.Dot(surfaceHit.normal, transform.right) + 0.5f;
             BirdController.Instance.SetVibration(0.05f*(1-waterTurn), 0.05f * waterTurn);
             if (!_inWater)
             {
@@ -606,8 +606,8 @@ public class BirdMovement : MonoBehaviourPun
         {
             WaterSpray.startColor = sprayCol;
             WaterSpray.emissionRate = waterRate * SprayAmt;
-            WaterSpray.transform.position = dir.point;
-            WaterSpray.transform.rotation = Quaternion.LookRotation(transform.forward, dir.normal);
+            WaterSpray.transform.position = surfaceHit.point;
+            WaterSpray.transform.rotation = Quaternion.LookRotation(transform.forward, surfaceHit.normal);
         }
         else
         {
@@ -746,14 +746,14 @@ public class BirdMovement : MonoBehaviourPun
         if (_lastDeflect > Time.fixedTime - 0.3f)
             return;
         _lastDeflect = Time.fixedTime;
-        Vector3 n = _lastVelocity;
+        Vector3 reflected = _lastVelocity;
         var normal = contact.normal;
         _lastDeflection = normal;
-        n += -2f*Vector3.Dot(normal, n)*normal;
-        n = n.normalized*col.relativeVelocity.magnitude;
+        reflected += -2f*Vector3.Dot(normal, reflected)*normal;
+        reflected = reflected.normalized*col.relativeVelocity.magnitude;
         if (_deflectingCoroutine != null)
             StopCoroutine(_deflectingCoroutine);
-        _deflectingCoroutine = StartCoroutine(TurnAround(n));
+        _deflectingCoroutine = StartCoroutine(TurnAround(reflected));
     }
 
     IEnumerator VRCrash()
@@ -843,8 +843,8 @@ public class BirdMovement : MonoBehaviourPun
             birdTrans.position = pos;
             if(t < 0.57f)
             {
-                var onPathRot = ltPath.point(Mathf.Clamp01(t + Time.deltaTime));
-                birdTrans.rotation = Quaternion.Lerp(birdTrans.rotation, Quaternion.LookRotation(onPathRot - pos, Vector3.Lerp(birdTrans.up, Vector3.up, Mathf.Clamp01(t * 2 - 1) * Mathf.Clamp01(t * 2 - 1))), Mathf.Max(t, Time.deltaTime * 20)); //face the direction of travel along the path
+                var aheadPoint = ltPath.point(Mathf.Clamp01(t + Time.deltaTime));
+                birdTrans.rotation = Quaternion.Lerp(birdTrans.rotation, Quaternion.LookRotation(aheadPoint - pos, Vector3.Lerp(birdTrans.up, Vector3.up, Mathf.Clamp01(t * 2 - 1) * Mathf.Clamp01(t * 2 - 1))), Mathf.Max(t, Time.deltaTime * 20)); //face the direction of travel along the path
             }
             else
             {
@@ -1054,17 +1054,16 @@ public class BirdMovement : MonoBehaviourPun
         Shader.SetGlobalFloat("_BirdSpeed", normalisedVelocity*2);
         Shader.SetGlobalVector("_BirdDir", flat);
 
-        var forward = transform.up;
+        var up = transform.up;
         if (_TrickState == Tricks.Perch)
         {
             Rigidbody.rotation = Quaternion.Lerp(Rigidbody.rotation, Quaternion.LookRotation(_lastVelocity), Time.fixedDeltaTime * 3f);
         }
         else if (!IsDeflecting)
         {
-            var aa = ((Physics.gravity * (Time.fixedDeltaTime) * (1-Mathf.Clamp(transform.forward.y, -0.3f, 0.3f))));
-            Rigidbody.velocity += aa;
+            Rigidbody.velocity += Physics.gravity * Time.fixedDeltaTime * (1-Mathf.Clamp(transform.forward.y, -0.3f, 0.3f));
             if (!Updraft)
-                Rigidbody.velocity -= forward * Vector3.Dot(Rigidbody.velocity, forward);
+                Rigidbody.velocity -= up * Vector3.Dot(Rigidbody.velocity, up);
             Updraft = false;
             if (Rigidbody.velocity.sqrMagnitude > 5)
                 Rigidbody.rotation = Quaternion.Lerp(Rigidbody.rotation, Quaternion.LookRotation(Rigidbody.velocity.normalized), Time.fixedDeltaTime * 3);
@@ -1072,7 +1071,7 @@ public class BirdMovement : MonoBehaviourPun
         var accelerate = _lastInput.z;
 
         TurningResponse = velocityMag / Attributes.MinSlowSpeed;
-        var rollAmt = Time.fixedDeltaTime * 60 * Mathf.Lerp(Attributes.PitchSpeedSlow, Attributes.PitchSpeed, TurningResponse);
+        var pitchAmt = Time.fixedDeltaTime * 60 * Mathf.Lerp(Attributes.PitchSpeedSlow, Attributes.PitchSpeed, TurningResponse);
         var yawAmt = Mathf.Lerp(Attributes.RollSpeedSlow, Attributes.RollSpeed, TurningResponse);
         var lerp = Time.fixedDeltaTime * Mathf.Lerp(Attributes.ResponsivenessSlow, Attributes.Responsiveness, TurningResponse);
 
@@ -1082,8 +1081,7 @@ public class BirdMovement : MonoBehaviourPun
         if (Physics.Raycast(transform.position, transform.forward, out hit, velocityMag, AbortMask, QueryTriggerInteraction.Ignore))
         {
             _lastAbortTime = Time.fixedTime;
-            var dist = velocityMag;
-            _abortAmount = (1 - hit.distance / dist) * _DistanceScale * Mathf.Clamp01(_MinAngle - Vector3.Dot(hit.normal, transform.forward));
+            _abortAmount = (1 - hit.distance / velocityMag) * _DistanceScale * Mathf.Clamp01(_MinAngle - Vector3.Dot(hit.normal, transform.forward));
         }
         else
         {
@@ -1091,7 +1089,7 @@ public class BirdMovement : MonoBehaviourPun
         }
 
 
-        rollAmt *= 1 + Mathf.Clamp01((_lastAbortTime + 0.5f - Time.fixedTime) / 0.5f * _abortAmount);
+        pitchAmt *= 1 + Mathf.Clamp01((_lastAbortTime + 0.5f - Time.fixedTime) / 0.5f * _abortAmount);
         lerp *= 1 + 1 * Mathf.Clamp01((_lastAbortTime + 0.5f - Time.fixedTime) / 0.5f * _abortAmount);
         yawAmt *= 1 + 0.5f * Mathf.Clamp01((_lastAbortTime + 0.5f - Time.fixedTime) / 0.5f * _abortAmount);
 
@@ -1127,19 +1125,19 @@ public class BirdMovement : MonoBehaviourPun
         if (_TrickState != Tricks.Perch)
             Rigidbody.velocity = vel;
         
-        var yawInput = _lastRawInput.y;
-        yawInput = yawInput*(1-Mathf.Abs( _overridePitchInput)) + _overridePitchInput;
-        _rawPitchInput = Mathf.MoveTowards(_rawPitchInput, yawInput, lerp);
+        var pitchInput = _lastRawInput.y;
+        pitchInput = pitchInput*(1-Mathf.Abs( _overridePitchInput)) + _overridePitchInput;
+        _rawPitchInput = Mathf.MoveTowards(_rawPitchInput, pitchInput, lerp);
         if (_rawPitchInput < 0 && transform.forward.y > 0.95f ||
             _rawPitchInput > 0 && transform.forward.y < -0.95f)
         {
             _rawPitchInput = 0;
         }
-        var ometric = transform.right * _rawPitchInput * rollAmt;
-        ometric.y = yawOffset;
+        var angularStep = transform.right * _rawPitchInput * pitchAmt;
+        angularStep.y = yawOffset;
 
         if (_TrickState != Tricks.Perch)
-            Rigidbody.angularVelocity = (ometric / Time.fixedDeltaTime) / 180 * Mathf.PI;
+            Rigidbody.angularVelocity = (angularStep / Time.fixedDeltaTime) / 180 * Mathf.PI;
         
         var targDeflectStrength = Mathf.Clamp01((_lastDeflect - Time.fixedTime + 0.6f) / 0.6f);
 
@@ -1319,8 +1317,8 @@ public class BirdMovement : MonoBehaviourPun
             }
             
 
-            var ddd = Vector3.Dot(Rigidbody.velocity, transform.forward);
-            return Mathf.Clamp(spd - ddd, -3, 3) * 60;
+            var forwardSpeed = Vector3.Dot(Rigidbody.velocity, transform.forward);
+            return Mathf.Clamp(spd - forwardSpeed, -3, 3) * 60;
         }
         braking = false;
         var spdIn = speedInput;
@@ -1386,9 +1384,9 @@ public class BirdMovement : MonoBehaviourPun
             }
         }
         
-        var goalSpeed = _cont.isFlapping;
+        var flapping = _cont.isFlapping;
         braking = _cont.isBraking;
-        flapTarget = (braking ? -1 : 0) + (goalSpeed ? 1 : 0);
+        flapTarget = (braking ? -1 : 0) + (flapping ? 1 : 0);
 
         _Animator.SetFloat("FlapSpeed", Mathf.Lerp(_Animator.GetFloat("FlapSpeed"),flapTarget, Time.deltaTime * 3));
 
@@ -1404,10 +1402,10 @@ public class BirdMovement : MonoBehaviourPun
         if (FollowCamera.InVr)
         {//Match the forward speed to the closest speed step
             _internalSpeed += speedInput * Time.fixedDeltaTime;
-            var closeness = GetClosestSpeed(_internalSpeed);
+            var closestSpeed = GetClosestSpeed(_internalSpeed);
 
-            var thirdsfw = Vector3.Dot(Rigidbody.velocity, transform.forward);
-            var desiredAcceleration = Mathf.Clamp(closeness - thirdsfw, -3, 3) * 60;
+            var forwardSpeed = Vector3.Dot(Rigidbody.velocity, transform.forward);
+            var desiredAcceleration = Mathf.Clamp(closestSpeed - forwardSpeed, -3, 3) * 60;
 
             return desiredAcceleration;
         }
@@ -1612,7 +1610,7 @@ public class BirdMovement : MonoBehaviourPun
             return;
         }
         DayNightController _controller = DayNightController.Instance;
-        var targetCol = Color.Lerp(_controller.color2, baseMaterialTint, 1 - _controller.caveLerp*0.2f);
+        var targetCol = Color.Lerp(_controller.skyHorizonColor, baseMaterialTint, 1 - _controller.caveLerp*0.2f);
         activeMat.SetColor("_Color", targetCol);
 
         var fillAmt = 0f;
@@ -1643,7 +1641,7 @@ public class BirdMovement : MonoBehaviourPun
         dustEm.rateOverTimeMultiplier = fillAmt * weatherMod;
         DustParticle.startLifetime = lifetime;
 
-        CloudParticle.startColor = DayNightController.Instance.color2;
+        CloudParticle.startColor = DayNightController.Instance.skyHorizonColor;
     }
 
     [Serializable]

@@ -143,7 +143,7 @@ public class DayNightController : MonoBehaviour {
     public Color cloudColor {
         get; set;
     }
-    public Color color2 {
+    public Color skyHorizonColor {
         get; set;
     }
 
@@ -164,7 +164,7 @@ public class DayNightController : MonoBehaviour {
 
     public bool _hookedUpBird;
 
-    Vector4 _someVector = new Vector4(0.25f, 0.62f, 0.75f, 0);
+    Vector4 _sunVector = new Vector4(0.25f, 0.62f, 0.75f, 0);
 
     protected void Awake() {
         Instance = this;
@@ -200,8 +200,7 @@ public class DayNightController : MonoBehaviour {
     }
 
     void SetRandomDay() {
-        int rand = (_dayCount % 12);
-        currentDay = rand;
+        currentDay = _dayCount % 12;
     }
 
     void HookupBird() {
@@ -286,9 +285,9 @@ public class DayNightController : MonoBehaviour {
 
         if (!paused) {
             // 360 degrees around the sky should take ???? seconds
-            _someVector = Quaternion.Euler(0, 0, Time.deltaTime * 180 / (_someVector.y >= 0 ? DayLength * TimeScale : NightLength * TimeScale)) * _someVector;
+            _sunVector = Quaternion.Euler(0, 0, Time.deltaTime * 180 / (_sunVector.y >= 0 ? DayLength * TimeScale : NightLength * TimeScale)) * _sunVector;
         }
-        yValue = _someVector.y * 2f;
+        yValue = _sunVector.y * 2f;
 
         if(yValue > 0) {
             if(TargetSettings == NightLighting) {
@@ -317,7 +316,7 @@ public class DayNightController : MonoBehaviour {
 
         DayNightScale = Mathf.Lerp(0, 1, (yValue + 1.3f) / 2.6f);
 
-        _trans.rotation = Quaternion.Lerp(Quaternion.LookRotation(-_someVector), Quaternion.Euler(caveLightingDirection), caveLerp);
+        _trans.rotation = Quaternion.Lerp(Quaternion.LookRotation(-_sunVector), Quaternion.Euler(caveLightingDirection), caveLerp);
 
         Color dayNightWeatColor = TargetSettings == DayLighting ? currentWeather.DayColor : currentWeather.NightColor;
         overrideColor = Color.Lerp(currentWeather.SunsetColor, dayNightWeatColor, lightingVal);
@@ -327,9 +326,9 @@ public class DayNightController : MonoBehaviour {
         skyboxColorTop = Color.Lerp(skyboxColorTop, NightLighting.SkyboxSkyColor, caveLerp);
         skyboxColorTop *= flash;
 
-        Color heightColor = Color.Lerp(CurrentSettings.SkyboxHorizonColor, !currentWeather.enabled ? TargetSettings.SkyboxHorizonColor : overrideColor, lightingVal);
-        color2 = Color.Lerp(heightColor, NightLighting.SkyboxHorizonColor, caveLerp);
-        color2 *= flash;
+        Color horizonColor = Color.Lerp(CurrentSettings.SkyboxHorizonColor, !currentWeather.enabled ? TargetSettings.SkyboxHorizonColor : overrideColor, lightingVal);
+        skyHorizonColor = Color.Lerp(horizonColor, NightLighting.SkyboxHorizonColor, caveLerp);
+        skyHorizonColor *= flash;
 
         Color waterBaseColor = Color.Lerp(CurrentSettings.WaterMainColor, !currentWeather.enabled ? TargetSettings.WaterMainColor : overrideColor, lightingVal);
         waterBaseColor = Color.Lerp(waterBaseColor, NightLighting.WaterMainColor, caveLerp);
@@ -342,7 +341,7 @@ public class DayNightController : MonoBehaviour {
         cloudInt = Mathf.Lerp(cloudInt, NightLighting.CloudBrightness, caveLerp);
         cloudInt *= flash;
 
-        RenderSettings.fogColor = Color.Lerp(color2, caveFog, caveLerp);
+        RenderSettings.fogColor = Color.Lerp(skyHorizonColor, caveFog, caveLerp);
 
         float dayTime = yValue * 3f;  // -1 .. 1
 
@@ -356,14 +355,14 @@ public class DayNightController : MonoBehaviour {
         // skybox
         float nightVal = NightCurve.Evaluate(1 - DayNightScale);
 
-        float he = Mathf.Lerp(_activeSkybox.GetFloat("_CloudStrength"), currentWeather.CloudSize, lightingVal);
-        _activeSkybox.SetFloat("_CloudStrength", Mathf.Clamp01(he));
+        float cloudStrength = Mathf.Lerp(_activeSkybox.GetFloat("_CloudStrength"), currentWeather.CloudSize, lightingVal);
+        _activeSkybox.SetFloat("_CloudStrength", Mathf.Clamp01(cloudStrength));
 
         _activeSkybox.SetFloat("_SunIntensity", Mathf.Lerp(_activeSkybox.GetFloat("_SunIntensity"), currentWeather.Sun, lightingVal));
         _activeSkybox.SetFloat("_SkyExponent1", Mathf.Abs(yValue * 7) + 1);
         _activeSkybox.SetColor("_SkyColor1", skyboxColorTop);
-        _activeSkybox.SetColor("_SkyColor2", color2);
-        _activeSkybox.SetVector("_SunVector", _someVector);
+        _activeSkybox.SetColor("_SkyColor2", skyHorizonColor);
+        _activeSkybox.SetVector("_SunVector", _sunVector);
         _activeSkybox.SetFloat("_NightBlend", nightVal);
 
         _activeSkybox.SetColor("_FogColor", caveFog);
@@ -372,10 +371,10 @@ public class DayNightController : MonoBehaviour {
         activeCloudMat.SetFloat("_EmValue", cloudInt);
         activeCloudMat.SetFloat("_RimAmt", cloudInt);
         activeCloudMat.SetColor("_Color", cloudColor);
-        activeCloudMat.SetVector("_SunVector", Slerp(_someVector, -_someVector, lightingVal));
+        activeCloudMat.SetVector("_SunVector", Slerp(_sunVector, -_sunVector, lightingVal));
         activeCloudMat.SetVector("_SunColor", _SunLight.color * _SunLight.intensity + MoonLight.color * MoonLight.intensity);
 
-        flyThroughFX.FlyThroughs[1].Color = new Color(color2.r, color2.g, color2.b, flyThroughFX.FlyThroughs[1].Color.a);
+        flyThroughFX.FlyThroughs[1].Color = new Color(skyHorizonColor.r, skyHorizonColor.g, skyHorizonColor.b, flyThroughFX.FlyThroughs[1].Color.a);
         Color highWaterColor = Color.Lerp(Color.Lerp(CurrentSettings.HighWaterColor, TargetSettings.HighWaterColor, lightingVal), NightLighting.HighWaterColor, caveLerp);
         highWaterColor *= flash;
         Color fresnel = Color.Lerp(Color.Lerp(CurrentSettings.FresnelColor, TargetSettings.FresnelColor, lightingVal), NightLighting.FresnelColor, caveLerp);
@@ -383,7 +382,7 @@ public class DayNightController : MonoBehaviour {
 
         if (_activeWater != null) {
             _activeWater.SetColor("_FresColor", fresnel * flash);
-            _activeWater.SetColor("_SpecColor", color2);
+            _activeWater.SetColor("_SpecColor", skyHorizonColor);
             _activeWater.SetColor("_HighColor", highWaterColor);
             _activeWater.SetColor("_DeepColor", waterBaseColor);
             _activeWater.SetColor("_Color", highWaterColor);
@@ -416,17 +415,17 @@ public class DayNightController : MonoBehaviour {
         // this game assumes host is the authority, but allow multiple clients to simulate that same universe.
         // really this is terrible as physics is not deterministic
         if (Instance != null) {
-            var syncSunVec = Instance._someVector;
+            var syncSunVec = Instance._sunVector;
             BirdMovement.Instance.SetTheTimeOfDay(syncSunVec, Instance.currentDay, _dayCount);
             return true;
         }
         return false;
     }
 
-    public static void SetTimeOfDay(Vector3 someVec, int day, int dayCount) {
+    public static void SetTimeOfDay(Vector3 sunVec, int day, int dayCount) {
         if (Instance != null) {
             if (Time.timeSinceLevelLoad < 60) {
-                Instance._someVector = someVec;
+                Instance._sunVector = sunVec;
                 Instance.currentDay = day;
                 _dayCount = dayCount;
                 Instance.currentWeather = Instance.GetWeather();
@@ -442,11 +441,11 @@ public class DayNightController : MonoBehaviour {
         return Color.white;
     }
 
-    IEnumerator SmoothTimeOfDayCatchup(Vector3 someVec) {
+    IEnumerator SmoothTimeOfDayCatchup(Vector3 sunVec) {
         float t = 0;
         while(t < 1f) {   //Local to server
-            _someVector = Vector4.Lerp(_someVector, someVec, Time.unscaledDeltaTime);
-            someVec = Quaternion.Euler(0, 0, Time.deltaTime * 180 / (someVec.y >= 0 ? DayLength * TimeScale : NightLength * TimeScale)) * someVec;
+            _sunVector = Vector4.Lerp(_sunVector, sunVec, Time.unscaledDeltaTime);
+            sunVec = Quaternion.Euler(0, 0, Time.deltaTime * 180 / (sunVec.y >= 0 ? DayLength * TimeScale : NightLength * TimeScale)) * sunVec;
             yield return null;
 
             t += Time.unscaledDeltaTime;
