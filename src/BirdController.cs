@@ -147,7 +147,7 @@ public class BirdController : MonoBehaviourPun {
   public void ForceInvisible() {
   }
 
-  System.Collections.IEnumerator PerharePhaseInPlayer() {
+  System.Collections.IEnumerator PreparePhaseInPlayer() {
     yield return null;
   }
 
@@ -239,8 +239,7 @@ public class BirdController : MonoBehaviourPun {
       return;
     }
 
-    var device = InputManager.ActiveDevice;
-    InputDevice = device;
+    InputDevice = InputManager.ActiveDevice;
 
     if(FlyCameraManager.Active) {
       return;
@@ -467,10 +466,9 @@ public class BirdController : MonoBehaviourPun {
     if(controllerID == photonView.ViewID) {
       return;
     }
-    var obj = null as GameObject;
-    obj = Instantiate(SeamlessNetManager.Instance.PlayerPrefab, pos, rot);
-    obj.transform.localScale *= 5f;
-    var views = obj.GetComponentsInChildren<PhotonView>();
+    var player = Instantiate(SeamlessNetManager.Instance.PlayerPrefab, pos, rot);
+    player.transform.localScale *= 5f;
+    var views = player.GetComponentsInChildren<PhotonView>();
     views[0].ViewID = controllerID;
     views[1].ViewID = animatorID;
   }

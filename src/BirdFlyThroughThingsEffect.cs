@@ -237,8 +237,7 @@ public class BirdFlyThroughThingsEffect : MonoBehaviour
                 {
                     if(FlyThroughs[i].UseParticle)
                         FlyThroughs[i].emMod.enabled = false;
-                    var ptm = PickupsUI.Instance.FadeToColor;
-                    ptm.enabled = false;
+                    PickupsUI.Instance.FadeToColor.enabled = false;
                 }
             }
         }

@@ -28,8 +28,7 @@ public class VRFlightControlScheme: IFlightControlScheme
   public Vector2 ProcessInput(Vector2 input)
   {
     _bird._Camera.transform.forward.Normalize();
-    Vector3 forward = Vector3.zero;
-    return forward;
+    return Vector2.zero;
   }
 }
 

@@ -156,13 +156,13 @@ public class FollowCamera : MonoBehaviour {
 		Vector3 _rollDir = followObject.RollUp;
 		_rollDir.y = 0f;
 
-		var newRollRIght = Vector3.Dot(_rollDir, myTrans.right);
+		var newRollRight = Vector3.Dot(_rollDir, myTrans.right);
 
 		//this is so that camera can rotate around
 		if(followObject._TrickState == BirdMovement.Tricks.Spin) {
-			_rollRight = Mathf.Lerp(_rollRight, newRollRIght, Time.deltaTime * 4f);
+			_rollRight = Mathf.Lerp(_rollRight, newRollRight, Time.deltaTime * 4f);
 		} else {
-			_rollRight = Mathf.Lerp(_rollRight, newRollRIght, Time.deltaTime * 2f);
+			_rollRight = Mathf.Lerp(_rollRight, newRollRight, Time.deltaTime * 2f);
 		}
 
 		_pitch = Mathf.Lerp(_pitch, followObject.Pitching, Time.deltaTime * 3f);
@@ -189,8 +189,8 @@ public class FollowCamera : MonoBehaviour {
 		Vector3 fromVector = _target - _camBase;
 		float _cameraDist = fromVector.magnitude;
 
-		if(BirdMovement.InWater && Physics.Raycast(_camBase, fromVector / _cameraDist, out RaycastHit camDist, _cameraDist, _raycastLayers, QueryTriggerInteraction.Ignore)) {
-			_target = _camBase + fromVector.normalized * (camDist.distance - 1f);
+		if(BirdMovement.InWater && Physics.Raycast(_camBase, fromVector / _cameraDist, out RaycastHit hit, _cameraDist, _raycastLayers, QueryTriggerInteraction.Ignore)) {
+			_target = _camBase + fromVector.normalized * (hit.distance - 1f);
 		}
 
 		if(_target.y < MinHeight) {

@@ -249,8 +249,7 @@ public class TutorialManager : MonoBehaviour {
     private string GetKeyBindingString(PlayerAction action) {
         foreach (var bind in action.Bindings) {
             if (bind is KeyBindingSource keyBind) {
-                KeyCombo c = keyBind.Control;
-                Key key = c.Get(0);
+                Key key = keyBind.Control.Get(0);
 
                 KeyInfo info = KeyInfo.KeyList[(int)key];
                 Debug.Log(info.Name);
