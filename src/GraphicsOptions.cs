@@ -371,27 +371,27 @@ public class GraphicsOptions : MonoBehaviour {
 					lowIntOptions[2].output.text = I2.Loc.ScriptLocalization.Menu_Graphics_FramerateCap_Unlocked;
 		#endregion
 		#region Refresh Quality Text
-		string s = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_Low;
+		string qualityText = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_Low;
 				if (lowIntOptions[1].value == 1)
-					s = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_Medium;
+					qualityText = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_Medium;
 				else if (lowIntOptions[1].value == 2)
-					s = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_High;
+					qualityText = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_High;
 				else if (lowIntOptions[1].value == 3)
-					s = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_Ultra;
-		lowIntOptions[1].output.text = s;
+					qualityText = I2.Loc.ScriptLocalization.Menu_Graphics_Quality_Ultra;
+		lowIntOptions[1].output.text = qualityText;
 
 		#endregion
 		#region Refresh ScreenMode Text
-		string s2 = I2.Loc.ScriptLocalization.Menu_Graphics_Fullscreen;
+		string screenModeText = I2.Loc.ScriptLocalization.Menu_Graphics_Fullscreen;
 				if (lowIntOptions [0].value == 1) {
-					s2 = I2.Loc.ScriptLocalization.Menu_Graphics_WindowedFullscreen;
+					screenModeText = I2.Loc.ScriptLocalization.Menu_Graphics_WindowedFullscreen;
 
 				} else if (lowIntOptions [0].value == 2) {
-					s2 = I2.Loc.ScriptLocalization.Menu_Graphics_MaxWindowed;
+					screenModeText = I2.Loc.ScriptLocalization.Menu_Graphics_MaxWindowed;
 				} else if (lowIntOptions [0].value == 3) {
-					s2 = I2.Loc.ScriptLocalization.Menu_Graphics_Windowed;
+					screenModeText = I2.Loc.ScriptLocalization.Menu_Graphics_Windowed;
 				}
-		lowIntOptions[0].output.text = s2;
+		lowIntOptions[0].output.text = screenModeText;
 
 		#endregion
 

@@ -338,10 +338,10 @@ public class MainMenu : MonoBehaviour {
 		ShowOnlineFade( false );
 
 	}
-	public void SetOnilneDotAnim( int c = 0 )
+	public void SetOnilneDotAnim( int dotCount = 0 )
 	{
 		string dots = string.Empty;
-		for( int i = 0; i < c; i++ ) dots += ".";
+		for( int i = 0; i < dotCount; i++ ) dots += ".";
 		DotAnimationText.text = dots;
 	}
 	public void OpenMerch() => Application.OpenURL( "http://store.lanternworks.example" );

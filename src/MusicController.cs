@@ -13,7 +13,7 @@ public class MusicController : MonoBehaviour
 
 	[HideInInspector] public List<MusicTrigger> Runes = new List<MusicTrigger>();
 
-	[HeaderAttribute("Day/Night Ambience")]
+	[Header("Day/Night Ambience")]
 	public SFXContainer NightAmbience;
 	public SFXContainer DayAmbience;
 	public SFXContainer CaveAmbience;
@@ -84,13 +84,13 @@ public class MusicController : MonoBehaviour
 	IEnumerator FadeOutMusicCo(AudioSource source)
 	{
 		float dur = 2f;
-		float i = dur;
+		float timeLeft = dur;
 		float startVolume = source.volume;
 
-		while (i > 0)
+		while (timeLeft > 0)
 		{
-			i -= Time.deltaTime;
-			source.volume = startVolume * i / dur;
+			timeLeft -= Time.deltaTime;
+			source.volume = startVolume * timeLeft / dur;
 			yield return null;
 		}
 

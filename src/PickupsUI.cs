@@ -108,14 +108,14 @@ public class PickupsUI : MonoBehaviour
         PlayerPrefs.SetInt( "ControlReminders", _controlReminders );
         string[] array = new string[2];
         string forward = "right trigger";
-        string boost = "left trigger";
+        string slowDown = "left trigger";
         if( !UsingController ) //kb
         {
             forward = "shift";
-            boost = "space";
+            slowDown = "space";
         }
         array[0] = string.Format( "{0} - speed up", forward );
-        array[1] = string.Format( "{0} - slow down", boost );
+        array[1] = string.Format( "{0} - slow down", slowDown );
         if( _displayTextCoroutine != null ) StopCoroutine( _displayTextCoroutine );
         _displayTextCoroutine = DisplayTextArray( array );
         StartCoroutine( _displayTextCoroutine );

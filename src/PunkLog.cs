@@ -8,8 +8,8 @@ public class PunkLog : ScriptableObject
 
     public bool AddTimestamps;
 
-    public LogSeverity[] Severities = new LogSeverity[15];
-    public LogSeverity[] BuildSeverities = new LogSeverity[15];
+    public LogSeverity[] Severities = new LogSeverity[(int)LogType.Count];
+    public LogSeverity[] BuildSeverities = new LogSeverity[(int)LogType.Count];
 
     [System.Diagnostics.DebuggerHidden]
     public static void Log(LogType type, object message)

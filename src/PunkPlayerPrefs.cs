@@ -41,11 +41,11 @@ public static class PunkPlayerPrefs
         LocalizationManager.CurrentLanguage = LocalizationManager.GetCurrentDeviceLanguage();
         for (int i = 0; i < (LocalizationManager.Sources[0]).GetLanguages(true).Count; i++)
         {
-            var v = (LocalizationManager.Sources[0]).GetLanguages(true)[i];
+            var language = (LocalizationManager.Sources[0]).GetLanguages(true)[i];
 
-            if (v.ToLower().Contains(LocalizationManager.CurrentLanguage.ToLower()))
+            if (language.ToLower().Contains(LocalizationManager.CurrentLanguage.ToLower()))
             {
-                Debug.Log("Default language SET " + v);
+                Debug.Log("Default language SET " + language);
                 SetInt("Language", i);
                 break;
             }
@@ -232,7 +232,7 @@ public static class PunkPlayerPrefs
                 index += length;
                 break;
             case 4:
-                result = (float)BitConverter.ToSingle(data, index);
+                result = BitConverter.ToSingle(data, index);
                 index += 4;
                 break;
             case 5:

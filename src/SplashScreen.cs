@@ -23,10 +23,6 @@ public class SplashScreen : MonoBehaviour
 
     public static System.Action OnAboutToLoad;
 
-    public SplashScreen()
-    {
-    }
-
     private void Awake()
     {
         Cursor.lockState = CursorLockMode.Locked;
