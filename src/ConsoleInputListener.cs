@@ -8,8 +8,6 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
-using Log = System.Action<int, string>;
-using Log2 = System.Action<int>;
 
 public static class ConsoleInputListener
 {
@@ -208,7 +206,7 @@ public static class ConsoleInputListener
         }
     }
 
-    public static void ListenFor(string callName, Log method)
+    public static void ListenFor(string callName, Action<int, string> method)
     {
         if (!Development)
             return;
@@ -216,7 +214,7 @@ public static class ConsoleInputListener
         ListenFor(callName, method.Target, method.Method);
     }
 
-    public static void ListenFor(string callName, Log2 method)
+    public static void ListenFor(string callName, Action<int> method)
     {
         if (!Development)
             return;

@@ -31,8 +31,8 @@ public class CrystalPing : MonoBehaviour
 
         if (_l != null)
         {
-            var vector = new Vector2(Mathf.Clamp(transform.position.x + 3500f, 0, 7000) / 7000f * LUT.width, Mathf.Clamp(transform.position.z + 3000f, 0, 7000) / 7000f * LUT.height);
-            _l.color = LUT.GetPixel((int)vector.x, (int)vector.y);        
+            var lutPixel = new Vector2(Mathf.Clamp(transform.position.x + 3500f, 0, 7000) / 7000f * LUT.width, Mathf.Clamp(transform.position.z + 3000f, 0, 7000) / 7000f * LUT.height);
+            _l.color = LUT.GetPixel((int)lutPixel.x, (int)lutPixel.y);        
         }
     }
 

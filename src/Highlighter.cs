@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class Highlighter : MonoBehaviour {
 	void Update() {
-		GameObject __object = EventSystem.current.currentSelectedGameObject;
+		GameObject target = EventSystem.current.currentSelectedGameObject;
 
 		PointerEventData pointer = new PointerEventData(EventSystem.current);
 		pointer.position = Input.mousePosition;
@@ -15,20 +15,20 @@ public class Highlighter : MonoBehaviour {
 
 		//if mouse
 		if(raycastResults.Count > 0) {
-			__object = null;
+			target = null;
 			foreach(RaycastResult r in raycastResults) {
 				if(r.gameObject.transform.parent.gameObject.name.Contains("creaseButton")) {
 					transform.position = Vector3.down * -5000;
 
 					break;
 				}
-				__object = r.gameObject;
+				target = r.gameObject;
 				break;
 			}
 		}
 
-		if(__object != null) {
-			transform.position = __object.transform.position;
+		if(target != null) {
+			transform.position = target.transform.position;
 		}
 	}
 

@@ -7,13 +7,12 @@ public class WaterGen : MonoBehaviour
 {
 	private void Awake()
 	{
-		base.StartCoroutine(Delay());
+		StartCoroutine(Delay());
 	}
 
 	private IEnumerator Delay()
 	{
 		yield return null;
 		GetComponent<LowPolyWaterScript>().Generate();
-		yield break;
 	}
 }
