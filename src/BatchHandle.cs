@@ -19,14 +19,14 @@ public class BatchHandle
         }
 
         var parent = Batch.Parents[Id];
-        var obj = Batch.OldObjects[Id];
+        var batchableObject = Batch.OldObjects[Id];
 
-        var pos = parent.TransformPoint(obj.Position);
+        var pos = parent.TransformPoint(batchableObject.Position);
 
         if (invalidateRotations)
         {
-            var rot = parent.rotation * obj.Rotation;
-            var scale = parent.lossyScale.x * obj.Scale;
+            var rot = parent.rotation * batchableObject.Rotation;
+            var scale = parent.lossyScale.x * batchableObject.Scale;
 
             var bufferTransform = new Batch.BufferTransform(pos, rot, scale);
             Batch.SetTransform(Id, bufferTransform);

@@ -60,7 +60,7 @@ public class BatchHookGrabber : MonoBehaviour
             return;
         }
 
-        var transform = new Batch.BufferTransform(this.transform);
-        _handle.Batch.SetTransform(_handle.Id, transform);
+        var bufferTransform = new Batch.BufferTransform(transform);
+        _handle.Batch.SetTransform(_handle.Id, bufferTransform);
     }
 }

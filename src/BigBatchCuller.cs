@@ -95,7 +95,7 @@ public class BigBatchCuller : System.IDisposable
         int countRounded = ((count + 15) / 16) * 16; //16 thread count for batch culling, rounded up
         for (int i = 0; i < countRounded; i++)
         {
-            _infoIndexArray[startInstance + i] = i < count ? (int)index : -1; //We need to mask culling to only instances that are valid, otherwise things might be re-added to the scene
+            _infoIndexArray[startInstance + i] = i < count ? index : -1; //We need to mask culling to only instances that are valid, otherwise things might be re-added to the scene
         }
     }
 
