@@ -23,9 +23,9 @@ namespace Vanadium
 
         public static ChangelogItem Parse(Dictionary<string, object> json)
         {
-            var fieldTypeLowerString = (string)WebUtils.Get(json, "fieldtype");
+            var fieldTypeString = (string)WebUtils.Get(json, "fieldtype");
             FieldType fieldType;
-            if (fieldTypeLowerString.ToLower().Equals("jira"))
+            if (fieldTypeString.ToLower().Equals("jira"))
             {
                 fieldType = FieldType.JIRA;
             }

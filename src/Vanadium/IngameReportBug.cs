@@ -19,8 +19,7 @@ namespace Vanadium
         {
             if (Instance != null)
                 return Instance;
-            GameObject reportGO = null;
-            reportGO = new GameObject("VManager");
+            GameObject reportGO = new GameObject("VManager");
             var instanceReport = reportGO.AddComponent<IngameReportBug>();
             instanceReport._similarStyle = new GUIStyle();
             instanceReport._similarStyle.fontSize = 11;
@@ -237,12 +236,12 @@ namespace Vanadium
             GUILayout.BeginHorizontal();
             for (int i = 0; i < count; i++)
             {
-                GUILayout.Label(_projects[_selectedProject].Priorities[i].Name, GUILayout.Width((width / (count)) + 1));
+                GUILayout.Label(_projects[_selectedProject].Priorities[i].Name, GUILayout.Width((width / count) + 1));
             }
             GUILayout.EndHorizontal();
             GUILayout.BeginHorizontal();
             GUILayout.FlexibleSpace();
-            IssuePriority = Mathf.RoundToInt(GUILayout.HorizontalSlider(IssuePriority, 0, (count - 1), GUILayout.Width(width * 0.82f)));
+            IssuePriority = Mathf.RoundToInt(GUILayout.HorizontalSlider(IssuePriority, 0, count - 1, GUILayout.Width(width * 0.82f)));
             GUILayout.FlexibleSpace();
             GUILayout.EndHorizontal();
         }
@@ -282,7 +281,7 @@ namespace Vanadium
                 _projects.Add(meta);
             }
 
-            IssuePriority = (2); // default priority = third index
+            IssuePriority = 2; // default priority = third index
 
             _projectNames = new string[_projects.Count];
             for (int i = 0; i < _projects.Count; i++)
@@ -303,7 +302,7 @@ namespace Vanadium
             _status = WebUtils.Get(rawDict, "key", "FAIL") as string;
             IssueSummary = string.Empty;
             IssueDescription = string.Empty;
-            IssuePriority = (2);
+            IssuePriority = 2;
             waitingOnSubmit = false;
         }
 

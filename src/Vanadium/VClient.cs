@@ -103,8 +103,8 @@ namespace Vanadium
         {
             Ensure();
 
-            var decodedData = MiniJSON.Json.Serialize(issue);
-            UnityWebRequest createIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue", decodedData);
+            var postBody = MiniJSON.Json.Serialize(issue);
+            UnityWebRequest createIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue", postBody);
             _auth.Auth(createIssueRequest);
 
             if(callback != null)
@@ -119,8 +119,8 @@ namespace Vanadium
         {
             Ensure();
 
-            var decodedData = MiniJSON.Json.Serialize(issue);
-            UnityWebRequest updateIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key, decodedData);
+            var postBody = MiniJSON.Json.Serialize(issue);
+            UnityWebRequest updateIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key, postBody);
             _auth.Auth(updateIssueRequest);
 
             if(callback != null)
@@ -137,8 +137,8 @@ namespace Vanadium
 
             Dictionary<string, object> commentBody = new Dictionary<string, object>();
             commentBody.Add("body", comment);
-            var decodedData = MiniJSON.Json.Serialize(commentBody);
-            UnityWebRequest addCommentRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key + "/comment", decodedData);
+            var postBody = MiniJSON.Json.Serialize(commentBody);
+            UnityWebRequest addCommentRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key + "/comment", postBody);
             _auth.Auth(addCommentRequest);
 
             if(callback != null)
@@ -153,45 +153,45 @@ namespace Vanadium
         {
             Ensure();
 
-            UnityWebRequest addCommentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issue.Key + "/attachments", "attachment", data, "image/png");
-            _auth.Auth(addCommentRequest);
+            UnityWebRequest attachmentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issue.Key + "/attachments", "attachment", data, "image/png");
+            _auth.Auth(attachmentRequest);
 
             if(callback != null)
             {
-                _runner.AddCallback(addCommentRequest, callback);
+                _runner.AddCallback(attachmentRequest, callback);
             }
 
-            return addCommentRequest.SendWebRequest();
+            return attachmentRequest.SendWebRequest();
         }
 
         public static UnityWebRequestAsyncOperation AddAttachment(string issueKey, string attachmentName, byte[] data, Action<string> callback = null)
         {
             Ensure();
 
-            UnityWebRequest addCommentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issueKey + "/attachments", attachmentName, data, "image/png");
-            _auth.Auth(addCommentRequest);
+            UnityWebRequest attachmentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issueKey + "/attachments", attachmentName, data, "image/png");
+            _auth.Auth(attachmentRequest);
 
             if(callback != null)
             {
-                _runner.AddCallback(addCommentRequest, callback);
+                _runner.AddCallback(attachmentRequest, callback);
             }
 
-            return addCommentRequest.SendWebRequest();
+            return attachmentRequest.SendWebRequest();
         }
 
         public static UnityWebRequestAsyncOperation AddAttachment(string issueKey, string attachmentName, byte[] data, Action<UnityWebRequest> callback = null)
         {
             Ensure();
 
-            UnityWebRequest addCommentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issueKey + "/attachments", attachmentName, data, "image/png");
-            _auth.Auth(addCommentRequest);
+            UnityWebRequest attachmentRequest = WebUtils.BytePost(_jiraUrl + "issue/" + issueKey + "/attachments", attachmentName, data, "image/png");
+            _auth.Auth(attachmentRequest);
 
             if(callback != null)
             {
-                _runner.AddCallback(addCommentRequest, callback);
+                _runner.AddCallback(attachmentRequest, callback);
             }
 
-            return addCommentRequest.SendWebRequest();
+            return attachmentRequest.SendWebRequest();
         }
 
         public static UnityWebRequestAsyncOperation TransitionIssue(Issue issue, string to, Action<string> callback = null)
@@ -202,16 +202,16 @@ namespace Vanadium
             Dictionary<string, object> id = new Dictionary<string, object>();
             id.Add("id", to);
             transition.Add("transition", id);
-            var decodedData = MiniJSON.Json.Serialize(transition);
-            UnityWebRequest addCommentRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key + "/transitions", decodedData);
-            _auth.Auth(addCommentRequest);
+            var postBody = MiniJSON.Json.Serialize(transition);
+            UnityWebRequest transitionRequest = WebUtils.JsonPost(_jiraUrl + "issue/" + issue.Key + "/transitions", postBody);
+            _auth.Auth(transitionRequest);
 
             if(callback != null)
             {
-                _runner.AddCallback(addCommentRequest, callback);
+                _runner.AddCallback(transitionRequest, callback);
             }
 
-            return addCommentRequest.SendWebRequest();
+            return transitionRequest.SendWebRequest();
         }
 
         public static UnityWebRequestAsyncOperation Search(string jql, int startAt = 0, int maxResults = 10, Action<string> callback = null)
@@ -271,14 +271,14 @@ namespace Vanadium
 
             fields.Add("fields", metaFields);
 
-            var decodedData = MiniJSON.Json.Serialize(fields);
+            var postBody = MiniJSON.Json.Serialize(fields);
 
             if(_config.Debug)
             {
-                Debug.Log(decodedData);
+                Debug.Log(postBody);
             }
 
-            UnityWebRequest submitIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue", decodedData);
+            UnityWebRequest submitIssueRequest = WebUtils.JsonPost(_jiraUrl + "issue", postBody);
             _auth.Auth(submitIssueRequest);
 
             if(callback != null)
@@ -342,9 +342,9 @@ namespace Vanadium
 
         static void FindOrCreateSprint(string rawJson)
         {
-            Dictionary<string, object> boardJson = MiniJSON.Json.Deserialize(rawJson) as Dictionary<string, object>;
+            Dictionary<string, object> sprintsJson = MiniJSON.Json.Deserialize(rawJson) as Dictionary<string, object>;
 
-            List<object> values = WebUtils.Get(boardJson, "values") as List<object>;
+            List<object> values = WebUtils.Get(sprintsJson, "values") as List<object>;
 
             if(values == null) // If we didnt get anything back
             {
@@ -383,8 +383,8 @@ namespace Vanadium
                 createSprintRequest.Add("name", SprintName);
                 createSprintRequest.Add("originBoardId", _boardId);
 
-                var decodedData = MiniJSON.Json.Serialize(createSprintRequest);
-                UnityWebRequest sprintRequest = WebUtils.JsonPost(_jiraAgileUrl + "sprint", decodedData);
+                var postBody = MiniJSON.Json.Serialize(createSprintRequest);
+                UnityWebRequest sprintRequest = WebUtils.JsonPost(_jiraAgileUrl + "sprint", postBody);
                 _auth.Auth(sprintRequest);
                 _runner.AddCallback(sprintRequest, CreateSprintResponse);
                 sprintRequest.SendWebRequest();

@@ -56,7 +56,7 @@ namespace Vanadium
                 while (index + KEY_BYTESIZE < data.Length)
                 {
                     int key = BitConverter.ToInt32(data, index);
-                    index += 4;
+                    index += KEY_BYTESIZE;
                     object obj;
                     bool success = BytesToObject(data, out obj, ref index);
                     if (!success)
@@ -197,10 +197,10 @@ namespace Vanadium
 
         public static bool BytesToObject(byte[] data, out object result, ref int index)
         {
-            byte t = data[index++];
+            byte type = data[index++];
             bool success = true;
             result = null;
-            switch (t)
+            switch (type)
             {
                 case 1:
                     result = null;

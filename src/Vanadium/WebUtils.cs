@@ -33,10 +33,10 @@ namespace Vanadium
             return request;
         }
 
-        public static UnityWebRequest BytePost(string url, string fieldName, byte[] data, string mimeType)
+        public static UnityWebRequest BytePost(string url, string fileName, byte[] data, string mimeType)
         {
             string boundary = "----Vanadium" + Guid.NewGuid().ToString("N");
-            byte[] head = Encoding.UTF8.GetBytes("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + fieldName + "\"\r\nContent-Type: " + mimeType + "\r\n\r\n");
+            byte[] head = Encoding.UTF8.GetBytes("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + fileName + "\"\r\nContent-Type: " + mimeType + "\r\n\r\n");
             byte[] tail = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
             byte[] body = new byte[head.Length + data.Length + tail.Length];
